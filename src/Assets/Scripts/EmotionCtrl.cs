@@ -1,0 +1,402 @@
+#pragma warning disable 219, 109
+using System.Collections;
+using System;
+using UnityEngine;
+using Boo.Lang.Runtime;
+using UnityEngine.UI;
+using System.Collections.Generic;
+using Boo.Lang;
+public class EmotionCtrl : MonoBehaviour
+{
+	public PlayerCtrl PL;
+	public UnityEngine.Transform tra;
+	public UnityEngine.UI.Image img;
+	public SentenceCtrl SEN;
+	public UnityEngine.RectTransform panelR;
+	public UnityEngine.UI.Text[] Recall;
+	public bool[] recall;
+	public UnityEngine.Color[] recallColor;
+	public UnityEngine.Vector3 homePos;
+	public bool a = false;
+	public Abutton A;
+	public bool panel = false;
+	public bool keep = false;
+	public bool drama = false;
+	public bool[] flow;
+	GameObject[] emowall = null;
+	public virtual void Start()
+	{
+		EmotionCtrl b = (EmotionCtrl)this;
+		homePos = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width / 2,0));
+		emowall = GameObject.FindGameObjectsWithTag("EmoWall");
+		StartCoroutine_Auto(b.Run());
+	}
+
+	public virtual System.Collections.IEnumerator Aset( bool on)
+	{
+		a = on;
+		if(on)
+		{
+			img.color = new Color(1,1,1,0.5f);
+			Vector3 direction = default(Vector3);
+			while(a)
+			{
+				if(((UnityEngine.Input.touchCount != 0) && (A.state != Astate.off)) || UnityEngine.Input.GetMouseButton(0))
+				{
+					direction = A.Grect[0].position;
+					direction.z = homePos.z;
+					Vector3 diff = (direction - homePos).normalized;
+					tra.rotation = Quaternion.FromToRotation(Vector3.up,diff);
+				}
+				else
+				{
+					tra.eulerAngles = Vector3.zero;
+				}
+				yield return null;
+			}
+			yield return new WaitForSeconds(0.3f);
+			float t = 0;
+			float z = tra.eulerAngles.z;
+			float u = 0;
+			if(!(z <= 180))
+			{
+				u = 359.99f;
+			}
+			while((!(t >= 1)) && (!a))
+			{
+				t += Time.deltaTime / 0.14f;
+				float g;
+				float b = g = Mathf.Lerp(z,u,t);
+				Vector3 i;
+				Vector3 c = i = tra.eulerAngles;
+				float j;
+				c.z = j = b;
+				Vector3 l;
+				tra.eulerAngles = l = c;
+				yield return null;
+			}
+		}
+		else
+		{
+			img.color = new Color(1,1,1,0.85f);
+		}
+	}
+
+	IEnumerator Run()
+	{
+		yield return new WaitForSeconds(0.8f);
+		recall = new bool[3];
+		GameObject[] objs = null;
+		GameObject obj = null;
+		RectTransform tran = null;
+		int[] EmoDmg = null;
+		while(true)
+		{
+			yield return new WaitForSeconds(0.8f);
+			if(!((UnityEngine.Component)panelR).gameObject.activeSelf)
+			{
+			}
+			else
+			{
+				EmoDmg = PL.P.EmotionDmg;
+				for(int i = 0; i < 4; i++)
+				{
+					if((EmoDmg[i] <= PL.P.CapaEmotion[i]) || (!flow[i]))
+					{
+						int b = i;
+						if(b == 0)
+						{
+							objs = GameObject.FindGameObjectsWithTag("EMa");
+						}
+						else
+						{
+							if(b == 1)
+							{
+								objs = GameObject.FindGameObjectsWithTag("EMs");
+							}
+							else
+							{
+								if(b == 2)
+								{
+									objs = GameObject.FindGameObjectsWithTag("EMe");
+								}
+								else
+								{
+									if(b == 3)
+									{
+										objs = GameObject.FindGameObjectsWithTag("EMf");
+									}
+								}
+							}
+						}
+						if((EmoDmg[i] > PL.P.CapaEmotion[i]) || (flow[i]))
+						{
+							System.Collections.IEnumerator d = objs.GetEnumerator();
+							while(d.MoveNext())
+							{
+								object e = d.Current;
+								if(!(e is UnityEngine.GameObject))
+								{
+									e = Boo.Lang.Runtime.RuntimeServices.Coerce(e,typeof(UnityEngine.GameObject));
+								}
+								obj = (UnityEngine.GameObject)e;
+								UnityEngine.Object.Destroy(obj);
+								flow[i] = !(flow[i]);
+							}
+						}
+						else
+						{
+							if(((System.Array)objs).Length > PL.P.EmotionDmg[i])
+							{
+								UnityEngine.Object.Destroy((UnityEngine.Object)objs[0]);
+								continue;
+							}
+						}
+						if(((System.Array)objs).Length < PL.P.EmotionDmg[i])
+						{
+							int c = i;
+							if(c == 0)
+							{
+								obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Effect/Anger")) as UnityEngine.GameObject;
+								Debug.Log("Anger!!");
+							}
+							else
+							{
+								if(c == 1)
+								{
+									obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Effect/Sad")) as UnityEngine.GameObject;
+								}
+								else
+								{
+									if(c == 2)
+									{
+										obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Effect/Empty")) as UnityEngine.GameObject;
+									}
+									else
+									{
+										if(c == 3)
+										{
+											obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Effect/Fear")) as UnityEngine.GameObject;
+										}
+									}
+								}
+							}
+							tran = obj.GetComponent<RectTransform>();
+							tran.SetParent(this.transform,false);
+							tran.localPosition = new Vector3(0,100,0);
+							if(flow[i])
+							{
+								tran.localScale = tran.localScale * (5);
+							}
+							tran.GetComponent<Rigidbody2D>().AddRelativeForce(new Vector3(UnityEngine.Random.Range(30,-30),UnityEngine.Random.Range(30,-30),0),ForceMode2D.Impulse);
+							break;
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public virtual void HeartTouch()
+	{
+		Debug.Log("HeartTouch");
+		if(PL.skip)
+		{
+			StartCoroutine_Auto(SEN.E.Skip());
+		}
+		else
+		{
+			if(((!recall[0] && !recall[1]) && !recall[2]))
+			{
+				Debug.Log("Recall");
+				int[] b = SEN.keepWord;
+				if(b != null)
+				{
+					if(((System.Array)b).Length != 0)
+					{
+						Debug.Log("KeepWord:true");
+						int c = SEN.keepPara;
+						PL.EmoResult(c);
+						int d = PL.P2.KeepWordTemp[99];
+						for(int e = 0; e < ((System.Array)recall).Length; e++)
+						{
+							if(e < ((System.Array)b).Length)
+							{
+								if(b[e] == 0)
+								{
+									continue;
+								}
+								Recall[e].color = (UnityEngine.Color)recallColor[0];
+								Recall[e].text = AllKeep.Word[b[e]];
+								int[] p = PL.P2.KeepWordTemp;
+								int g;
+								d = (g = d) + 1;
+								p[g] = b[e];
+								if(d == 99)
+								{
+									d = 0;
+								}
+							}
+							else
+							{
+								Recall[e].text = string.Empty;
+							}
+						}
+						PL.P2.KeepWordTemp[99] = d;
+						JsDataManager.SaveSceneSub(PL.P2);
+						StartCoroutine_Auto(Recall1());
+					}
+					SEN.keepWord = null;
+					SEN.keepPara = 0;
+				}
+				else
+				{
+					Debug.Log("KeepWord:false");
+					GameObject[] i = null;
+					GameObject j = null;
+					for(int l = 0; l < 4; l++)
+					{
+						int m = l;
+						if(m == 0)
+						{
+							i = GameObject.FindGameObjectsWithTag("EMa");
+						}
+						else
+						{
+							if(m == 1)
+							{
+								i = GameObject.FindGameObjectsWithTag("EMs");
+							}
+							else
+							{
+								if(m == 2)
+								{
+									i = GameObject.FindGameObjectsWithTag("EMe");
+								}
+								else
+								{
+									if(m == 3)
+									{
+										i = GameObject.FindGameObjectsWithTag("EMf");
+									}
+								}
+							}
+						}
+						System.Collections.IEnumerator n = i.GetEnumerator();
+						while(n.MoveNext())
+						{
+							object t = n.Current;
+							if(!(t is UnityEngine.GameObject))
+							{
+								t = Boo.Lang.Runtime.RuntimeServices.Coerce(t,typeof(UnityEngine.GameObject));
+							}
+							j = (UnityEngine.GameObject)t;
+							j.SendMessage("Tap");
+						}
+					}
+				}
+			}
+		}
+	}
+
+	public virtual System.Collections.IEnumerator Recall1()
+	{
+		recall = new bool[]{true,true,true};
+		StartCoroutine_Auto(Recall2(0,new bool[2]));
+		yield return new WaitForSeconds(UnityEngine.Random.value + (0.5f));
+		StartCoroutine_Auto(Recall2(1,new bool[2]));
+		yield return new WaitForSeconds(UnityEngine.Random.value + (0.5f));
+		StartCoroutine_Auto(Recall2(2,new bool[2]));
+	}
+
+	public virtual System.Collections.IEnumerator Recall2( int i, bool[] skip)
+	{
+		float t = 0;
+		if(!((bool)skip[0]))
+		{
+			yield return StartCoroutine(FIO.Tex(Recall[i],true,(UnityEngine.Random.value/2) + (0.5f)));
+			yield return new WaitForSeconds(UnityEngine.Random.value + (1));
+		}
+		if(!((bool)skip[1]))
+		{
+			yield return StartCoroutine(FIO.Tex(Recall[i],false,(UnityEngine.Random.value/2) + (0.5f)));
+			recall[i] = false;
+		}
+	}
+
+	public virtual void Skip( bool on)
+	{
+		Debug.Log("Skip:" + on);
+		Recall[1].text = "SKIP";
+		Recall[1].color = (UnityEngine.Color)recallColor[0];
+		StartCoroutine_Auto(Recall2(1,new bool[]{!(on),on}));
+	}
+
+	public virtual void PanelScale( bool IN, float sec)
+	{
+		if(panel == IN)
+		{
+			return;
+		}
+		Debug.Log("FIO/Scale");
+		panel = IN;
+		StartCoroutine(FIO.Scale(panelR,IN,sec,true));
+	}
+
+	public virtual System.Collections.IEnumerator HeartVanish()
+	{
+		yield return StartCoroutine(FIO.Img(img,false,0.9f));
+		StartCoroutine(FIO.Img(img,true,0.2f));
+	}
+
+	public virtual void HeartBreak( bool on)
+	{
+		GameObject[] b = null;
+		foreach(GameObject ud in emowall)
+		{
+			ud.SetActive(!(on));
+		}
+		if(!on)
+		{
+			for(int i = 0; i < 4; i++)
+			{
+				int gj = i;
+				if(gj == 0)
+				{
+					b = GameObject.FindGameObjectsWithTag("EMa");
+				}
+				else
+				{
+					if(gj == 1)
+					{
+						b = GameObject.FindGameObjectsWithTag("EMs");
+					}
+					else
+					{
+						if(gj == 2)
+						{
+							b = GameObject.FindGameObjectsWithTag("EMe");
+						}
+						else
+						{
+							if(gj == 3)
+							{
+								b = GameObject.FindGameObjectsWithTag("EMf");
+							}
+						}
+					}
+				}
+				foreach(UnityEngine.GameObject up in b)
+				{
+					UnityEngine.Object.Destroy(up,UnityEngine.Random.value);
+				}
+			}
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+
+}
+#pragma warning restore 219, 109

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class _BBSpost : MonoBehaviour{
+	
+	public _BBSpost() {
+	}
+}

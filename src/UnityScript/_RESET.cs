@@ -1,0 +1,151 @@
+using System;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class _RESET : MonoBehaviour
+{
+	public virtual void Start()
+	{
+		int i = 0;
+		for (; i < 4; i++)
+		{
+			P[i] = JsDataManager.LoadPlayer(i);
+			P2[i] = JsDataManager.LoadPlayerSub(i);
+			PR[i] = JsDataManager.LoadPlayerR(i);
+		}
+		G = JsDataManager.LoadGlobalInfo();
+		G2 = JsDataManager.LoadGlobalR();
+		var a = "a";
+		var c = RuntimeServices.op_Addition(a, string.Empty);
+		UnityEngine.Debug.Log(c);
+	}
+
+	public virtual void Glo()
+	{
+		PlayerPrefs.DeleteAll();
+		JsDataManager.ResetGlobal(15);
+		UnityEngine.Debug.Log("Global Reset!!");
+		Draw();
+	}
+
+	public virtual void Pla()
+	{
+		for (int i = 0; i < 4; i++)
+		{
+			P[i] = JsDataManager.NewPlayer(i);
+			P2[i] = JsDataManager.NewPlayerSub(i);
+			PR[i] = JsDataManager.NewPlayerR(i);
+			UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player", i) , " Reset!!"));
+		}
+	}
+
+	public virtual void Draw()
+	{
+		G = JsDataManager.LoadGlobalInfo();
+		for (int i = 0; i < P.Length; i++)
+		{
+			P[i] = JsDataManager.LoadPlayer(i);
+			P2[i] = JsDataManager.LoadPlayerSub(i);
+			PR[i] = JsDataManager.LoadPlayerR(i);
+		}
+	}
+
+	public virtual void Save()
+	{
+		UnityEngine.Debug.Log("Saved");
+		JsDataManager.SetGlobalInfo(G);
+		for (int i = 0; i < 4; i++)
+		{
+			JsDataManager.SaveScene(P[i]);
+			JsDataManager.SaveSceneSub(P2[i]);
+			JsDataManager.SaveSceneR(PR[i]);
+		}
+	}
+
+	public virtual void PostBBS()
+	{
+		float[] array = new float[3];
+		string[] array2 = new string[]
+		{
+			"Rnd",
+			"Enc",
+			"Ico"
+		};
+		for (int i = 0; i < 3; i++)
+		{
+			array[i] = UnityBuiltins.parseFloat(input[i].text);
+			calc[i].text = array2[i];
+		}
+		for (int i = 0; i < 3; i++)
+		{
+			for (int j = 0; j < 16; j++)
+			{
+				string text = " ";
+				int num = 0;
+				num = i;
+				switch (num)
+				{
+					case 0:
+						num = (int)(array[i] * (float)j * (float)j - (float)j);
+						break;
+					case 1:
+						num = (int)(array[i] * Mathf.Pow((float)(j - 2), 2f) + 5f);
+						break;
+					case 2:
+						num = (int)(array[i] + (float)j);
+						break;
+				}
+				if (num < 10)
+				{
+					text = "  ";
+				}
+				calc[i].text = calc[i].text + Convert.ToString(text + Convert.ToString(num)) + "%";
+			}
+		}
+	}
+
+	public virtual void Title()
+	{
+		SceneManager.LoadScene("PreTitle");
+	}
+
+	public virtual void CheckArm()
+	{
+	}
+
+	public virtual void CheckSkill()
+	{
+	}
+
+	public virtual void CheckFriend()
+	{
+	}
+
+	public virtual void Main()
+	{
+	}
+
+	public JsGlobalInfo G;
+	public JsGlobalR G2;
+
+	public JsPlayer[] P;
+
+	public JsPlayerSub[] P2;
+
+	public JsPlayerR[] PR;
+
+	public Text[] input;
+
+	public Text[] calc;
+
+	public Text armInput;
+
+	public Text skillInput;
+
+	public Text FriendInput;
+}
