@@ -42,6 +42,13 @@ public enum Em_para {
 	dmg_Fear,
 }
 [System.Serializable]
+public enum Emtype {
+	Anger,
+	Sad,
+	Empty,
+	Fear,
+}
+[System.Serializable]
 public enum From {
     arashi,
     michika,

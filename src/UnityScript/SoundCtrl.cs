@@ -52,7 +52,7 @@ public class SoundCtrl : MonoBehaviour
 		}
 	}
 
-	public virtual IEnumerator BGMplay(AudioClip clip, bool fade, float fadetime, bool loop, bool sus, bool ignoreClip)
+	public virtual IEnumerator BGMplay(AudioClip clip, bool fade, float fadetime, bool loop, bool sus = false, bool ignoreClip = false)
 	{
 		if (BGM[now].clip == clip || (BGM[1 - now].clip == clip && suspend > 1))
 		{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using StrCollection;
 
 public class F_Image : MonoBehaviour {
 	

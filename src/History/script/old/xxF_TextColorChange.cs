@@ -1,5 +1,4 @@
 using UnityEngine;
-using StrCollection;
 
 public class xxF_TextColorChange : MonoBehaviour {
 	public Color textColor;

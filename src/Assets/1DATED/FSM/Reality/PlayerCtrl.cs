@@ -276,7 +276,7 @@ using System;
 		Emotion (P.Emotion);
 		GetFriend (P.Friend);
 	}
-	public virtual void ChangeValue1(int id , int val , bool per , bool sent , bool effe)
+	public virtual void ChangeValue1(int id , int val , bool per = false , bool sent = true , bool effe = true)
 	{
 		//	AddHPとか
 		int		adder = 0;
@@ -677,7 +677,7 @@ using System;
 			CalcEnhance (true);
 	}
 
-	public virtual void Heal(int p , bool per)
+	public virtual void Heal(int p , bool per = false)
 	{
 		//	回復処理
 		ChangeValue1 (5, p , per , true , true);
@@ -1326,7 +1326,7 @@ using System;
 				break;
 		}
 	}
-	public virtual void F_Comment(int state , float sec , bool shine)
+	public virtual void F_Comment(int state , float sec , bool shine = false)
 	{
 		string	str = null;
 		switch(state)
@@ -1377,7 +1377,7 @@ using System;
 		F_C_a = 0;
 	}
 
-	public virtual void SystemMessage(string[] tex , float sec , int col , AudioClip se)
+	public virtual void SystemMessage(string[] tex , float sec , int col = 0 , AudioClip se = null)
 	{
 		Debug.Log ("SystemMessage!" + tex [0]);
 		SENobj	senadd = new SENobj();

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// ドラマのルートに付ける（ランダムドラマのレベル）
+public class EventTag : MonoBehaviour {
+	public int Lv;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+//ボイスリスト
+public class VoiceList : MonoBehaviour
+{
+ public Voice[] Id;
+}
