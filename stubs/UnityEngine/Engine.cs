@@ -50,7 +50,7 @@ namespace UnityEngine
 		/// Loads a scene at once, as the player does at its start.
 		public static void LoadScene(string name)
 		{
-			if (!scenes.ContainsKey(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded"); return; }
+			if (!scenes.ContainsKey(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
 			foreach (var go in objects.ToList())
 				if (go.transform.parent == null && !go.keep && !go.asset) DestroyNow(go);
 			SceneName = name;
@@ -227,7 +227,7 @@ namespace UnityEngine
 			for (var t = obj.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
 				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsNotSerialized || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+					if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
 					if (f.GetValue(obj) != null) continue;
 					var ft = f.FieldType;
 					if (ft == typeof(string)) f.SetValue(obj, "");

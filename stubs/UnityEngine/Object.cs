@@ -34,6 +34,10 @@ namespace UnityEngine
 		}
 		public static Object Instantiate(Object original) { return Engine.Instantiate(original); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original); }
+		public static T[] FindObjectsOfType<T>() where T : Object
+		{
+			return Engine.Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
+		}
 		public static T FindObjectOfType<T>() where T : Object
 		{
 			foreach (var go in Engine.Live()) if (go.activeInHierarchy) { var c = go.GetComponent<T>(); if (c != null) return c; }

@@ -16,7 +16,7 @@ public class R_Choice : MonoBehaviour {
 		MG.Choice(true);
 		StartCoroutine(SEN.Run(0, question, 1f, 1f, 0, true, 0, 0, 2));
 		for (int i = 0; i < 2; i++)
-			StartCoroutine(SEN.Run(3 + i, new string[] { answer[i], string.Empty, string.Empty }, 1f, 1f, 0, true, 0, 0, i));
+			StartCoroutine(SEN.Run(3 + i, new string[] { string.Empty, string.Empty, answer[i] }, 1f, 1f, 0, true, 0, 0, i));
 	}
 
 	public virtual void Result(int i) {

@@ -15,8 +15,6 @@ public class R_TimelineCtrl : MonoBehaviour {
 
 	public void Start () {
 		state = GetComponentsInChildren<Transform>();
-		if (!nextTL)
-			Debug.LogWarning( "No TL: [" + transform.root.gameObject.name + " ] > " + gameObject.name );
 	}
 
 	public void Main() { }

@@ -1,0 +1,125 @@
+// The host: does Unity's part. It hands the game's scene and prefab builders (src/Scenes,
+// src/Resources) to the engine stand-in, runs frames and feeds taps and clicks read from
+// standard input, one command a line.
+using System;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+public static class Program
+{
+	public static void Main(string[] args)
+	{
+		string scene = "Title", save = "save.json";
+		int? seed = null;
+		for (int i = 0; i < args.Length; i++)
+		{
+			if (args[i] == "--save") save = args[++i];
+			else if (args[i] == "--seed") seed = int.Parse(args[++i]);
+			else scene = args[i];
+		}
+		Start(scene, save, seed);
+		string line;
+		while ((line = Console.ReadLine()) != null) Run(line);
+	}
+
+	/// Registers the builders, opens the save file and loads the first scene.
+	public static void Start(string scene, string save, int? seed = null)
+	{
+		Engine.Reset();
+		PlayerPrefs.FilePath = save;
+		if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
+		Engine.SceneLoaded = name => Console.WriteLine("scene " + name);
+		// build order: 0 PreTitle, 1 Title, 2 Dream
+		Engine.AddScene("PreTitle", PreTitleScene.Build);
+		Engine.AddScene("Title", TitleScene.Build);
+		Engine.AddScene("R_Bed", R_BedScene.Build);
+		Engine.AddScene("R_Event", R_EventScene.Build);
+		Engine.AddPrefab("Effect/BlackOut", EffectPrefabs.WhiteOut);
+		Engine.AddPrefab("Effect/WhiteOut", EffectPrefabs.WhiteOut);
+		Engine.AddPrefab("UI/WhiteOut", EffectPrefabs.WhiteOut);
+		Engine.AddPrefab("Effect/Dream", EffectPrefabs.Dream);
+		Engine.AddPrefab("R_EventDrama/RD*", R_EventDrama.RD);
+		Engine.LoadScene(scene);
+	}
+
+	/// Runs one command.
+	public static void Run(string line)
+	{
+		var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 0) return;
+		float cx = Screen.width / 2, cy = Screen.height / 2;
+		switch (words[0])
+		{
+			case "wait":
+				for (int n = (int)Math.Round(Num(words[1]) * 30); n > 0; n--) Engine.Frame();
+				break;
+			case "click":
+				var target = Find(words[1]);
+				Input.Press(cx, cy);
+				Engine.Frame();
+				Input.Release();
+				var button = target?.GetComponent<Button>();
+				if (button && button.enabled && button.interactable) button.onClick.Invoke();
+				Engine.Frame();
+				break;
+			case "down":
+				Input.Press(words.Length > 3 ? Num(words[2]) : cx, words.Length > 3 ? Num(words[3]) : cy);
+				var trigger = Find(words[1])?.GetComponent<EventTrigger>();
+				var graphic = trigger?.GetComponent<Graphic>();
+				if (trigger && (!graphic || graphic.raycastTarget))
+					foreach (var entry in trigger.triggers.Where(e => e.eventID == EventTriggerType.PointerDown))
+						entry.callback.Invoke(new BaseEventData());
+				Engine.Frame();
+				break;
+			case "move":
+				Input.Move(Num(words[1]), Num(words[2]));
+				Engine.Frame();
+				break;
+			case "up":
+				Input.Release();
+				Engine.Frame();
+				break;
+			case "tap":
+				Input.Press(cx, cy);
+				Engine.Frame();
+				Input.Release();
+				Engine.Frame();
+				break;
+			case "type":
+				var field = Find(words[1])?.GetComponent<InputField>();
+				if (!field) break;
+				field.text = line.Trim().Substring(line.Trim().IndexOf(words[1]) + words[1].Length).TrimStart();
+				field.onValueChanged.Invoke(field.text);
+				field.onEndEdit.Invoke(field.text);
+				break;
+			case "key":
+				Input.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				Engine.Frame();
+				break;
+			case "show":
+				foreach (var text in Show()) Console.WriteLine(text);
+				break;
+			default:
+				Console.WriteLine("unknown command: " + words[0]);
+				break;
+		}
+	}
+
+	/// Every active Text that has text, as "NAME: text".
+	public static string[] Show()
+	{
+		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "").Select(t => t.gameObject.name + ": " + t.text).ToArray();
+	}
+
+	static GameObject Find(string name)
+	{
+		var go = GameObject.Find(name);
+		if (!go) Console.WriteLine("no active object named " + name);
+		return go;
+	}
+
+	static float Num(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+}

@@ -1,0 +1,71 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+
+// シーン・プレハブの組み立て用（エディタで置いていたUI部品）
+public static class SceneParts
+{
+	public static GameObject Obj(string name, Transform parent)
+	{
+		GameObject go = new GameObject(name, typeof(RectTransform));
+		if (parent) go.transform.SetParent(parent, false);
+		return go;
+	}
+
+	public static RectTransform Rect(string name, Transform parent, float x = 0, float y = 0)
+	{
+		RectTransform r = (RectTransform)Obj(name, parent).transform;
+		r.anchoredPosition = new Vector2(x, y);
+		return r;
+	}
+
+	public static Text Text(string name, Transform parent, string text = "")
+	{
+		Text t = Obj(name, parent).AddComponent<Text>();
+		t.text = text;
+		return t;
+	}
+
+	public static Image Image(string name, Transform parent)
+	{
+		return Obj(name, parent).AddComponent<Image>();
+	}
+
+	public static Button Button(string name, Transform parent, Action call)
+	{
+		GameObject go = Obj(name, parent);
+		go.AddComponent<Image>();
+		Button b = go.AddComponent<Button>();
+		b.onClick.AddListener(() => call());
+		return b;
+	}
+
+	// 押した瞬間（EventTriggerのPointerDown）
+	public static void OnDown(GameObject go, Action call)
+	{
+		EventTrigger trigger = go.AddComponent<EventTrigger>();
+		EventTrigger.Entry entry = new EventTrigger.Entry();
+		entry.eventID = EventTriggerType.PointerDown;
+		entry.callback.AddListener(data => call());
+		trigger.triggers.Add(entry);
+	}
+
+	// BGM２つとSEの音源（タグSoundCt）
+	public static SoundCtrl Sound()
+	{
+		GameObject go = new GameObject("SoundCt");
+		go.tag = "SoundCt";
+		SoundCtrl son = go.AddComponent<SoundCtrl>();
+		son.BGM = new AudioSource[] { go.AddComponent<AudioSource>(), go.AddComponent<AudioSource>() };
+		son.SE = go.AddComponent<AudioSource>();
+		return son;
+	}
+
+	public static Camera MainCamera()
+	{
+		GameObject go = new GameObject("Main Camera");
+		go.tag = "MainCamera";
+		return go.AddComponent<Camera>();
+	}
+}

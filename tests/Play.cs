@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using UnityEngine;
+
+// Starts the host on a copy of a save and runs host commands, keeping what was printed.
+public class Play
+{
+	public readonly string SavePath;
+	readonly StringWriter output = new StringWriter();
+
+	// A new copy of the sample save, or the save of an earlier play to start again from.
+	public Play(string scene, Action<string> prepare = null, int seed = 1, Play after = null)
+	{
+		SavePath = after?.SavePath ?? Path.Combine(Path.GetTempPath(), "play-" + Guid.NewGuid() + ".json");
+		if (after == null) File.Copy(Path.Combine(AppContext.BaseDirectory, "save.sample.json"), SavePath);
+		PlayerPrefs.FilePath = SavePath;
+		prepare?.Invoke(SavePath);
+		Console.SetOut(output);
+		Program.Start(scene, SavePath, seed);
+	}
+
+	public Play Run(params string[] commands)
+	{
+		foreach (var c in commands) Program.Run(c);
+		return this;
+	}
+
+	public string Output { get { return output.ToString(); } }
+	public string Shown { get { return string.Join("\n", Program.Show()); } }
+
+	// The title's drag on the touch area: down at the centre, move, hold past the arrow, up.
+	public Play Drag(float dx, float dy)
+	{
+		return Run("wait 2", "down Touch 320 200", "move " + (320 + dx) + " " + (200 + dy), "wait 1.2", "up", "wait 1");
+	}
+}
