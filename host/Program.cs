@@ -37,11 +37,23 @@ public static class Program
 		Engine.AddScene("Title", TitleScene.Build);
 		Engine.AddScene("R_Bed", R_BedScene.Build);
 		Engine.AddScene("R_Event", R_EventScene.Build);
+		Engine.AddScene("Reality", RealityScene.Build);
+		Engine.AddScene("R_Room", R_RoomScene.Build);
+		Engine.AddScene("R_Work", R_WorkScene.Build);
+		Engine.AddScene("R_Cook", R_CookScene.Build);
 		Engine.AddPrefab("Effect/BlackOut", EffectPrefabs.WhiteOut);
 		Engine.AddPrefab("Effect/WhiteOut", EffectPrefabs.WhiteOut);
 		Engine.AddPrefab("UI/WhiteOut", EffectPrefabs.WhiteOut);
 		Engine.AddPrefab("Effect/Dream", EffectPrefabs.Dream);
 		Engine.AddPrefab("R_EventDrama/RD*", R_EventDrama.RD);
+		Engine.AddPrefab("DataList/Reality/EmailList", RealityData.EmailList);
+		Engine.AddPrefab("DataList/Reality/RealItemList", RealityData.RealItemList);
+		Engine.AddPrefab("DataList/Reality/FoodList", RealityData.FoodList);
+		Engine.AddPrefab("DataList/Reality/BaggageList*", RealityData.BaggageList);
+		Engine.AddPrefab("UI/R_EffectRoot", RealityData.EffectRoot);
+		Engine.AddPrefab("UI/ImgContainer", RealityData.ImgContainer);
+		Engine.AddPrefab("Effect/Work", RealityData.Work);
+		Engine.AddPrefab("Effect/Flash", RealityData.Flash);
 		Engine.LoadScene(scene);
 	}
 

@@ -46,7 +46,7 @@ public class RealityEventTests
 		var play = Event(1).Run("wait 4", "down Block4", "wait 3");
 		Assert.Equal(6, JsDataManager.LoadPlayerSub(0).MG);
 		Assert.Equal("EVENT", JsDataManager.LoadPlayerR(0).DeadText);
-		Assert.Contains("Scene 'Reality'", play.Output);
+		Assert.Contains("scene Reality", play.Output);
 	}
 
 	[Fact]

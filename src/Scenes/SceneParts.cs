@@ -62,6 +62,33 @@ public static class SceneParts
 		return son;
 	}
 
+	// お金と日付の表示（タグTextLayer）
+	public static MoneyCtrl TextLayer(Transform canvas)
+	{
+		GameObject go = Obj("TextLayer", canvas);
+		go.tag = "TextLayer";
+		MoneyCtrl mon = go.AddComponent<MoneyCtrl>();
+		mon.RM = Text("RM", go.transform);
+		mon.ZP = Text("ZP", go.transform);
+		mon.DT = Text("DT", go.transform);
+		mon.rm = mon.RM.gameObject;
+		mon.zp = mon.ZP.gameObject;
+		mon.dt = mon.DT.gameObject;
+		return mon;
+	}
+
+	// 一行の文章（RoomText）、タップ用のボタン付き
+	public static RoomText RoomText(string name, Transform parent, Action tap = null)
+	{
+		GameObject go = Obj(name, parent);
+		RoomText tex = go.AddComponent<RoomText>();
+		tex.T = go.AddComponent<Text>();
+		Button b = go.AddComponent<Button>();
+		b.interactable = false;
+		if (tap != null) b.onClick.AddListener(() => tap());
+		return tex;
+	}
+
 	public static Camera MainCamera()
 	{
 		GameObject go = new GameObject("Main Camera");
