@@ -35,6 +35,8 @@ public static class Program
 		// build order: 0 PreTitle, 1 Title, 2 Dream
 		Engine.AddScene("PreTitle", PreTitleScene.Build);
 		Engine.AddScene("Title", TitleScene.Build);
+		Engine.AddScene("Dream", DreamScene.Build);
+		Engine.AddScene("D_Guide", D_GuideScene.Build);
 		Engine.AddScene("R_Bed", R_BedScene.Build);
 		Engine.AddScene("R_Event", R_EventScene.Build);
 		Engine.AddScene("Reality", RealityScene.Build);
@@ -54,6 +56,19 @@ public static class Program
 		Engine.AddPrefab("UI/ImgContainer", RealityData.ImgContainer);
 		Engine.AddPrefab("Effect/Work", RealityData.Work);
 		Engine.AddPrefab("Effect/Flash", RealityData.Flash);
+		Engine.AddPrefab("DataList/ItemVoiceList*", DreamData.ItemVoiceList);
+		Engine.AddPrefab("DataList/Ly/Map*", DreamData.Map);
+		Engine.AddPrefab("DataList/Reality/PClist", DreamData.PClist);
+		Engine.AddPrefab("DataList/Reality/CharmList", DreamData.CharmList);
+		Engine.AddPrefab("MG/FieldMG", DreamData.FieldMG);
+		Engine.AddPrefab("MG/EventMG", DreamData.EventMG);
+		Engine.AddPrefab("FieldBackGround/FieldIMG*", DreamData.FieldIMG);
+		Engine.AddPrefab("UI/WayAnime", DreamData.WayAnime);
+		Engine.AddPrefab("FieldIcon/Icon*", DreamData.Icon);
+		Engine.AddPrefab("Effect/ParaRect", DreamData.ParaRect);
+		foreach (var emotion in new[] { "Anger", "Sad", "Empty", "Fear" })
+			Engine.AddPrefab("Effect/" + emotion, DreamData.Emotion);
+		Engine.AddPrefab("EventDrama/D*", EventDramas.Drama);
 		Engine.LoadScene(scene);
 	}
 

@@ -37,7 +37,7 @@ public class RealityEventTests
 		Assert.Equal(24 + 16, p.DreamTime);
 		Assert.Equal(2, p.Confidence);
 		Assert.Equal(0, p.EventTimeline);
-		Assert.Contains("Scene 'D_Guide'", play.Output);
+		Assert.Contains("scene D_Guide", play.Output);
 	}
 
 	[Fact]

@@ -62,6 +62,7 @@ public static class TitleScene
 		A.par = go.AddComponent<ParticleSystem>();
 		A.Ani = go.AddComponent<Animator>();
 		A.Ptra = Rect("Center", go.transform);
+		A.But = new bool[5];
 		A.Grect = new RectTransform[5];
 		A.buttonImg = new Image[5];
 		for (int i = 0; i < 5; i++)

@@ -109,7 +109,10 @@ namespace UnityEngine
 		{
 			var m = FindMethod(mb.GetType(), name, null);
 			if (m == null || m.GetParameters().Length != 0) return;
-			if (m.Invoke(mb, null) is IEnumerator e) mb.StartCoroutine(e);
+			object result;
+			try { result = m.Invoke(mb, null); }
+			catch (TargetInvocationException e) { Debug.LogError(e.InnerException); return; }
+			if (result is IEnumerator routine) mb.StartCoroutine(routine);
 		}
 
 		internal static MethodInfo FindMethod(Type type, string name, object value)

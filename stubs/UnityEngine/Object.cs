@@ -192,7 +192,8 @@ namespace UnityEngine
 			while (true)
 			{
 				if (done) return;
-				if (!routine.MoveNext()) { done = true; return; }
+				try { if (!routine.MoveNext()) { done = true; return; } }
+				catch (Exception e) { done = true; Debug.LogError(e.InnerException ?? e); return; }
 				var cur = routine.Current;
 				wait = null;
 				if (cur is WaitForSeconds w) resumeTime = Time.time + w.seconds - 1e-4;
