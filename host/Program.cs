@@ -43,6 +43,8 @@ public static class Program
 		Engine.AddScene("R_Room", R_RoomScene.Build);
 		Engine.AddScene("R_Work", R_WorkScene.Build);
 		Engine.AddScene("R_Cook", R_CookScene.Build);
+		Engine.AddScene("_RESET", _RESETScene.Build);
+		Engine.AddScene("R_Sky", R_SkyScene.Build);
 		Engine.AddPrefab("Effect/BlackOut", EffectPrefabs.WhiteOut);
 		Engine.AddPrefab("Effect/WhiteOut", EffectPrefabs.WhiteOut);
 		Engine.AddPrefab("UI/WhiteOut", EffectPrefabs.WhiteOut);

@@ -181,7 +181,7 @@ namespace UnityEngine
 				try { var go = prefab.build(path); go.prefabPath = path; asset = go; }
 				finally { buildingAsset = false; }
 			}
-			else if (type == typeof(Sprite) || type == typeof(AudioClip))
+			else if (type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(Material))
 			{
 				asset = (Object)Activator.CreateInstance(type);
 				asset.name = path.Substring(path.LastIndexOf('/') + 1);

@@ -70,7 +70,10 @@ namespace UnityEngine.UI
 		public class SubmitEvent : UnityEvent<string> { }
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
 		public SubmitEvent onEndEdit = new SubmitEvent();
-		public string text = "";
+		public Text textComponent;
+		string value = "";
+		// The typed text, shown by the text component.
+		public string text { get { return value; } set { this.value = value ?? ""; if (textComponent) textComponent.text = this.value; } }
 	}
 
 	public class Shadow : Behaviour
