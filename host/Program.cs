@@ -43,6 +43,7 @@ public static class Program
 		Engine.AddScene("R_Room", R_RoomScene.Build);
 		Engine.AddScene("R_Work", R_WorkScene.Build);
 		Engine.AddScene("R_Cook", R_CookScene.Build);
+		Engine.AddScene("R_Table", R_TableScene.Build);
 		Engine.AddScene("_RESET", _RESETScene.Build);
 		Engine.AddScene("R_Sky", R_SkyScene.Build);
 		Engine.AddPrefab("Effect/BlackOut", EffectPrefabs.WhiteOut);
@@ -71,6 +72,11 @@ public static class Program
 		foreach (var emotion in new[] { "Anger", "Sad", "Empty", "Fear" })
 			Engine.AddPrefab("Effect/" + emotion, DreamData.Emotion);
 		Engine.AddPrefab("EventDrama/D*", EventDramas.Drama);
+		Engine.AddPrefab("UI/R_LetterSubPanel", DeskPanels.Letter);
+		Engine.AddPrefab("UI/R_SenRyuSubPanel", DeskPanels.Senryu);
+		Engine.AddPrefab("UI/R_TansanSubPanel", DeskPanels.Tansan);
+		Engine.AddPrefab("UI/R_KauzouSubPanel", DeskPanels.Kauzou);
+		Engine.AddPrefab("UI/R_MessageSubPanel", DeskPanels.Message);
 		Engine.LoadScene(scene);
 	}
 
