@@ -108,6 +108,7 @@ public static class DreamData
 			Item("木の枝", It_Ef.weapon, 2, 15, "攻撃が上がる"),
 			Item("鍋のふた", It_Ef.shield, 3, 15, "ＭＨＰが上がる"),
 			Item("夢の欠片", It_Ef.up_dp, 10, 5, "夢Ｐが増える"),
+			Item("落ち着くハーブ", It_Ef.emo_heal, 5, 10, "感情がみな収まる"),
 		};
 		IL.friendSize = 3;
 		IL.SkillList = new Skill[] { Skill("いやし", Sk_P.heal, 4, 2), Skill("まもり", Sk_P.guard, 2, 3) };

@@ -8,7 +8,9 @@ public static class EventDramas
 		GameObject stage = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
 		Transform tl0 = Timeline(stage, "TL0");
 		tl0.GetComponent<TimelineCtrl>().end = true;
-		Sentence(tl0, "Line0", new string[] { "……ここは夢の入り口。", "$Pは歩き出した。" });
+		E_Sentence line = Sentence(tl0, "Line0", new string[] { "……ここは夢の入り口。", "$Pは歩き出した。" });
+		line.sen.keepWord = new int[] { 3, 5 };
+		line.sen.keepPara = 1;
 		End(tl0, "End", 1, 0, 1);
 		return stage;
 	}

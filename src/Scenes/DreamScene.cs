@@ -128,11 +128,47 @@ public static class DreamScene
 		items.tag = "ItemList";
 		ItemListCtrl I = items.AddComponent<ItemListCtrl>();
 		I.PL = PL;
-		I.selR = Rect("Select", items.transform);
+		I.SE = Resources.Load<AudioClip>("Sound/SE/Throw");
 		I.itemback = Obj("ItemBack", items.transform);
+		I.itemback.SetActive(false);
+		// 0:メニュー 1:気持ち 2-11:持ち物 12:手紙
+		I.objs = new GameObject[13];
+		Transform menu = (I.objs[0] = Obj("ItemMenu", items.transform)).transform;
+		I.thought = Text("Thought", (I.objs[1] = Obj("ItemThought", items.transform)).transform);
+		I.Items = new Text[10];
+		for (int i = 0; i < 10; i++) I.Items[i] = ItemLine("Item" + i, (I.objs[2 + i] = Obj("ItemSlot" + i, items.transform)).transform, I, i);
+		I.objs[12] = Obj("LetterMenu", items.transform);
+		I.Letters = new Text[] { ItemLine("Bottle0", I.objs[12].transform, I, 10) };
+		I.Skills = new Text[] { ItemLine("Skill0", menu, I, 20), ItemLine("Skill1", menu, I, 21) };
+		I.Arms = new Text[] { ItemLine("Arm0", menu, I, 30), ItemLine("Arm1", menu, I, 31) };
+		I.itemCaption = new Text[8];
+		for (int i = 0; i < 8; i++) I.itemCaption[i] = Text("Caption" + i, menu);
+		I.EmoDmg = new Text[4];
+		I.EmoCap = new Text[4];
+		for (int i = 0; i < 4; i++)
+		{
+			I.EmoDmg[i] = Text("EmoDmg" + i, menu);
+			I.EmoCap[i] = Text("EmoCap" + i, menu);
+		}
+		I.usableB = new Button[] { Button("Use", menu, I.Use), Button("Throw", menu, I.Throw) };
+		I.usableT = new Text[] { Text("UseLabel", I.usableB[0].transform, "つかう"), Text("ThrowLabel", I.usableB[1].transform, "すてる") };
+		Button("Sort", menu, I.Sort);
+		Button("Cancel", menu, I.Cancel);
+		I.BottleInput = Obj("BottleInput", items.transform);
+		I.BottleInput.AddComponent<InputField>();
+		I.selR = Rect("Select", items.transform);
+		foreach (GameObject o in I.objs) o.SetActive(false);
+		I.BottleInput.SetActive(false);
 		A.I = I;
 		PL.I = I;
 		return PL;
+	}
+
+	// 選べる一行（Chosen(種類*10+番号)）
+	static Text ItemLine(string name, Transform parent, ItemListCtrl I, int sl)
+	{
+		Button b = Button(name, parent, () => I.Chosen(sl));
+		return b.gameObject.AddComponent<Text>();
 	}
 
 	static Bar Bar(string name, Transform parent, float max)

@@ -766,7 +766,6 @@ using System;
 	public virtual void EmoDamage(int em , int val , bool sent)
 	{
 		bool	before = (P.CapaEmotion[em] < P.EmotionDmg[em]);
-		if(sent)
 		{
 			string	tex = null;
 			if(val < 0)
@@ -779,7 +778,7 @@ using System;
 				tex = Pname + "の心に" + EmoName[em] + "が湧いた。";
 				P.EmotionDmg[em] = Mathf.Min(P.CapaEmotion[em] + 5 , P.EmotionDmg[em] + val);
 			}
-			SystemMessage(new string[]{tex} , 1.2f , 4 , null);
+			if(sent) SystemMessage(new string[]{tex} , 1.2f , 4 , null);
 		}
 
 		if ((P.CapaEmotion [em] < P.EmotionDmg [em]) == before)
