@@ -72,6 +72,9 @@ public static class Program
 		foreach (var emotion in new[] { "Anger", "Sad", "Empty", "Fear" })
 			Engine.AddPrefab("Effect/" + emotion, DreamData.Emotion);
 		Engine.AddPrefab("EventDrama/D*", EventDramas.Drama);
+		Engine.AddPrefab("MG/BattleMG", BattleData.BattleMG);
+		Engine.AddPrefab("UI/EnemyBar", BattleData.EnemyBar);
+		Engine.AddPrefab("DataList/EnemyList*", BattleData.EnemyList);
 		Engine.AddPrefab("UI/R_LetterSubPanel", DeskPanels.Letter);
 		Engine.AddPrefab("UI/R_SenRyuSubPanel", DeskPanels.Senryu);
 		Engine.AddPrefab("UI/R_TansanSubPanel", DeskPanels.Tansan);

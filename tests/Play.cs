@@ -21,10 +21,19 @@ public class Play
 
 	public Play Run(params string[] commands)
 	{
-		foreach (var c in commands) Program.Run(c);
+		foreach (var c in commands) { Program.Run(c); seen.AppendLine(Shown); }
 		return this;
 	}
 
+	// Runs frames for that many seconds, keeping every text shown on the way.
+	public Play Watch(float seconds)
+	{
+		for (float t = 0; t < seconds; t += 0.2f) Run("wait 0.2");
+		return this;
+	}
+
+	readonly System.Text.StringBuilder seen = new System.Text.StringBuilder();
+	public string Seen { get { return seen.ToString(); } }
 	public string Output { get { return output.ToString(); } }
 	public string Shown { get { return string.Join("\n", Program.Show()); } }
 

@@ -29,10 +29,13 @@ public static class DreamData
 		return f;
 	}
 
-	// FriendList：0はいない
+	// FriendList：0はいない、4以上はかばう
 	public static Friend[] Friends()
 	{
-		return new Friend[] { Friend("", new string[] { "" }, 0), Friend("ミチカ", new string[] { "友達", "親友" }, 2) };
+		Friend aki = Friend("アキ", new string[] { "守り手", "盾" }, 2);
+		aki.Cover2D = new int[] { 12, 12 };
+		return new Friend[] { Friend("", new string[] { "" }, 0), Friend("ミチカ", new string[] { "友達", "親友" }, 2),
+			Friend("まぼろし", new string[] { "" }, 0), Friend("まぼろし", new string[] { "" }, 0), aki };
 	}
 
 	static SENobj Sen(string[] tex, float sec, bool choice = false)
