@@ -71,7 +71,8 @@ public static class Program
 		Engine.AddPrefab("Effect/ParaRect", DreamData.ParaRect);
 		foreach (var emotion in new[] { "Anger", "Sad", "Empty", "Fear" })
 			Engine.AddPrefab("Effect/" + emotion, DreamData.Emotion);
-		Engine.AddPrefab("EventDrama/D*", EventDramas.Drama);
+		Engine.AddPrefab("EventDrama/*", EventDramas.Drama);
+		Engine.AddPrefab("Effect/SelectPanel", EventDramas.SelectPanel);
 		Engine.AddPrefab("MG/BattleMG", BattleData.BattleMG);
 		Engine.AddPrefab("UI/EnemyBar", BattleData.EnemyBar);
 		Engine.AddPrefab("DataList/EnemyList*", BattleData.EnemyList);

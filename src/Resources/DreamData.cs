@@ -122,7 +122,7 @@ public static class DreamData
 		return go;
 	}
 
-	// DataList/Ly/Map{層}_{レーン}：歩ける範囲（0〜20、前後とも可）、ドラマ地点10、遭遇5〜7、アイコン2〜3
+	// DataList/Ly/Map{層}_{レーン}：歩ける範囲（0〜20、前後とも可）、ドラマ地点10、遭遇5〜7、アイコン2〜3、ランダムドラマ（確率0）
 	public static GameObject Map(string path)
 	{
 		GameObject go = Root(path);
@@ -131,8 +131,8 @@ public static class DreamData
 		LY.EncounterType = 97;
 		LY.D_Id = new int[] { 0 };
 		LY.D_Happen = new int[] { 10 };
-		LY.R_List = new GameObject[0];
-		LY.R_Range = new int[0];
+		LY.R_List = new GameObject[] { Resources.Load<GameObject>("EventDrama/R" + path.Substring(path.Length - 3, 1) + "_Dice") };
+		LY.R_Range = new int[] { 0, 20 };
 		LY.E_Series = new int[] { 0 };
 		LY.E_Id = new int[] { 0 };
 		LY.E_Range = new int[] { 5, 7 };

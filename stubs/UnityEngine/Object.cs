@@ -10,7 +10,8 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name { get; set; } = "";
+		string _name = "";
+		public virtual string name { get { return _name; } set { _name = value; } }
 		internal bool destroyed;
 
 		public static implicit operator bool(Object o) { return !IsNull(o); }
@@ -89,7 +90,6 @@ namespace UnityEngine
 			}
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
-			c.name = name;
 			Engine.SerializedDefaults(c);
 			components.Add(c);
 			if (c is MonoBehaviour mb) Engine.Added(mb);
@@ -112,6 +112,8 @@ namespace UnityEngine
 			foreach (var mb in components.OfType<MonoBehaviour>().ToList())
 			{
 				var m = Engine.FindMethod(mb.GetType(), methodName, value);
+				if (m == null && mb.GetType().GetMethod(methodName) != null)
+					Debug.LogError("Failed to call function " + methodName + " of class " + mb.GetType().Name);
 				if (m == null) continue;
 				received = true;
 				var args = m.GetParameters().Length == 1 ? new[] { value } : new object[0];
@@ -141,6 +143,7 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		public GameObject gameObject { get; internal set; }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
