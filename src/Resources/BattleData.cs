@@ -46,7 +46,7 @@ public static class BattleData
 	// DataList/EnemyList{層}：0ふつう 1怒り 2噂 3膨らむ 4すべての特殊行動
 	public static GameObject EnemyList(string path)
 	{
-		GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		GameObject go = Root(path);
 		EnemyList list = go.AddComponent<EnemyList>();
 		list.MoyaNameT = new string[] { "黒いもや", "赤いもや" };
 		Sk_E[] all = { Sk_E.emo_A, Sk_E.emo_S, Sk_E.emo_E, Sk_E.emo_F, Sk_E.NA_emo, Sk_E.escape, Sk_E.attack, Sk_E.voice, Sk_E.charge, Sk_E.none };

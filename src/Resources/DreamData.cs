@@ -4,12 +4,6 @@ using UnityEngine.UI;
 // 精神界のデータとプレハブ（エディタのプレハブが持っていた値、少しだけ）
 public static class DreamData
 {
-	static GameObject Root(string path, bool rect = false)
-	{
-		string name = path.Substring(path.LastIndexOf('/') + 1);
-		return rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
-	}
-
 	static Friend Friend(string name, string[] cls, int itemId)
 	{
 		Friend f = new Friend();
@@ -100,7 +94,7 @@ public static class DreamData
 	// DataList/ItemVoiceList{層}：アイテム（0なし、フレンド、スキル、装備、その他）とボイス
 	public static GameObject ItemVoiceList(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		ItemList IL = go.AddComponent<ItemList>();
 		IL.Id = new Item[] {
 			Item("---", It_Ef.none, 0, 0, "", false),
@@ -125,7 +119,7 @@ public static class DreamData
 	// DataList/Ly/Map{層}_{レーン}：歩ける範囲（0〜20、前後とも可）、ドラマ地点10、遭遇5〜7、アイコン2〜3、ランダムドラマ（確率0）
 	public static GameObject Map(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		LyData LY = go.AddComponent<LyData>();
 		LY.Walkable = new int[] { 0, 20, 3 };
 		LY.EncounterType = 97;
@@ -147,7 +141,7 @@ public static class DreamData
 	// DataList/Reality/PClist：枕カード
 	public static GameObject PClist(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		PillowCard pc = new PillowCard();
 		pc.Name = "見張りの枕";
 		pc.Type = new PCtype[] { PCtype.scope, PCtype.DP, PCtype.capaBelonging };
@@ -159,7 +153,7 @@ public static class DreamData
 	// DataList/Reality/CharmList：お守り
 	public static GameObject CharmList(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		CharmList cl = go.AddComponent<CharmList>();
 		cl.Id = new Charm[11];
 		for (int i = 0; i < cl.Id.Length; i++)
@@ -176,7 +170,7 @@ public static class DreamData
 	// MG/FieldMG：フィールド（タグMG）とスコープ
 	public static GameObject FieldMG(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		go.tag = "MG";
 		FieldMG F = go.AddComponent<FieldMG>();
 		F.SE = new AudioClip[] { Resources.Load<AudioClip>("Sound/SE/Step0"), Resources.Load<AudioClip>("Sound/SE/Step1") };
@@ -193,7 +187,7 @@ public static class DreamData
 	// FieldBackGround/FieldIMG{n}：フィールドの背景（深さで変わる）
 	public static GameObject FieldIMG(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		FieldImg img = go.AddComponent<FieldImg>();
 		img.baseColor = new Color(0.1f, 0.1f, 0.2f, 1);
 		img.img = new Sprite[] { Resources.Load<Sprite>("Field/Back"), Resources.Load<Sprite>("Field/Road") };
@@ -209,7 +203,7 @@ public static class DreamData
 	// UI/WayAnime：歩くアニメ
 	public static GameObject WayAnime(string path)
 	{
-		GameObject go = Root(path, true);
+		GameObject go = SceneParts.Root(path, true);
 		go.AddComponent<Animator>();
 		return go;
 	}
@@ -217,7 +211,7 @@ public static class DreamData
 	// FieldIcon/Icon{n}：フィールドのアイコン（タップでFieldMG.Icon）
 	public static GameObject Icon(string path)
 	{
-		GameObject go = Root(path, true);
+		GameObject go = SceneParts.Root(path, true);
 		Icon icon = go.AddComponent<Icon>();
 		icon.type = 1;
 		icon.val = 1;
@@ -229,7 +223,7 @@ public static class DreamData
 	// Effect/ParaRect：パラメータの枠
 	public static GameObject ParaRect(string path)
 	{
-		GameObject go = Root(path, true);
+		GameObject go = SceneParts.Root(path, true);
 		go.AddComponent<Image>();
 		return go;
 	}
@@ -237,7 +231,7 @@ public static class DreamData
 	// Effect/Anger, Sad, Empty, Fear：感情のかけら（タグEMa, EMs, EMe, EMf）
 	public static GameObject Emotion(string path)
 	{
-		GameObject go = Root(path, true);
+		GameObject go = SceneParts.Root(path, true);
 		string[] names = { "Anger", "Sad", "Empty", "Fear" };
 		string[] tags = { "EMa", "EMs", "EMe", "EMf" };
 		go.tag = tags[System.Array.IndexOf(names, go.name)];
@@ -249,7 +243,7 @@ public static class DreamData
 	// MG/EventMG：イベント（タグMG）とショップのバー
 	public static GameObject EventMG(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		go.tag = "MG";
 		EventMG E = go.AddComponent<EventMG>();
 		E.shopBar = SceneParts.Obj("ShopBar", go.transform).AddComponent<Bar>();

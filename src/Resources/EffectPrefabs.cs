@@ -18,7 +18,7 @@ public static class EffectPrefabs
 	// Effect/BlackOut, Effect/WhiteOut, UI/WhiteOut
 	public static GameObject WhiteOut(string path)
 	{
-		GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1), typeof(RectTransform));
+		GameObject go = SceneParts.Root(path, true);
 		WhiteOut wo = go.AddComponent<WhiteOut>();
 		wo.panel = go.AddComponent<Image>();
 		wo.panel.color = path.EndsWith("BlackOut") ? new Color(0, 0, 0, 0) : new Color(1, 1, 1, 0);

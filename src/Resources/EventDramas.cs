@@ -7,8 +7,8 @@ public static class EventDramas
 {
 	public static GameObject Drama(string path)
 	{
-		string name = path.Substring(path.LastIndexOf('/') + 1);
-		GameObject stage = new GameObject(name);
+		GameObject stage = SceneParts.Root(path);
+		string name = stage.name;
 		Transform tl0 = Timeline(stage, "TL0");
 		switch (name)
 		{

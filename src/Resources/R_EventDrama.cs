@@ -5,7 +5,7 @@ public static class R_EventDrama
 {
 	public static GameObject RD(string path)
 	{
-		GameObject stage = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+		GameObject stage = SceneParts.Root(path);
 		if (path.EndsWith("RD0"))
 		{
 			Transform tl0 = Timeline(stage, "TL0");

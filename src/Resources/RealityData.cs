@@ -4,11 +4,6 @@ using UnityEngine.UI;
 // DataList/Reality/…：現実界のデータ（エディタのプレハブが持っていた値、少しだけ）
 public static class RealityData
 {
-	static GameObject Root(string path)
-	{
-		return new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-	}
-
 	static Email Mail(string title, int tl, int day, From from, string body, string[] reply, int[] chain)
 	{
 		Email m = new Email();
@@ -19,7 +14,7 @@ public static class RealityData
 
 	public static GameObject EmailList(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		go.AddComponent<EmailList>().Id = new Email[] {
 			Mail("元気？", -1, 1, From.michika, "最近どう？\nちゃんと寝てる？", new string[] { "元気だよ", "眠れない" }, new int[] { 1, 2 }),
 			Mail("よかった", -1, 99, From.michika, "それならよかった。", new string[0], new int[0]),
@@ -38,7 +33,7 @@ public static class RealityData
 
 	public static GameObject RealItemList(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		ShopItemList list = go.AddComponent<ShopItemList>();
 		list.Id = new ShopItem[] {
 			Item("120RM", BagCat.money, 120, Money.JPY, "ＲＭ１２０"),
@@ -101,7 +96,7 @@ public static class RealityData
 
 	public static GameObject FoodList(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		Foods(go);
 		return go;
 	}
@@ -116,7 +111,7 @@ public static class RealityData
 	// 荷物：カテゴリ*10+番号（0は仕送り×50ＺＰ）
 	public static GameObject BaggageList(string path)
 	{
-		GameObject go = Root(path);
+		GameObject go = SceneParts.Root(path);
 		go.AddComponent<BaggageList>().Id = path.EndsWith("0")
 			? new Baggage[] { Bag(3, 0, BagFrom.asa, 11), Bag(5, 0, BagFrom.mama, 2) }
 			: new Baggage[] { Bag(3, 0, BagFrom.papa, 4) };

@@ -13,6 +13,13 @@ public static class SceneParts
 		return go;
 	}
 
+	// プレハブの根（名前はパスの最後）
+	public static GameObject Root(string path, bool rect = false)
+	{
+		string name = path.Substring(path.LastIndexOf('/') + 1);
+		return rect ? new GameObject(name, typeof(RectTransform)) : new GameObject(name);
+	}
+
 	public static RectTransform Rect(string name, Transform parent, float x = 0, float y = 0)
 	{
 		RectTransform r = (RectTransform)Obj(name, parent).transform;

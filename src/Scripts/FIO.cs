@@ -7,28 +7,24 @@ public static class FIO
 {
 	public static IEnumerator Img(Image img, bool IN, float sec)
 	{
-		Color c = img.color;
-		float from = IN ? 0 : c.a;
-		float to = IN ? 1 : 0;
-		float t = 0;
-		while(t < 1)
-		{
-			t += (sec > 0) ? Time.deltaTime / sec : 1;
-			img.color = new Color(c.r, c.g, c.b, Mathf.Lerp(from, to, t));
-			yield return null;
-		}
+		return Fade(img, IN, sec);
 	}
 
 	public static IEnumerator Tex(Text tex, bool IN, float sec)
 	{
-		Color c = tex.color;
+		return Fade(tex, IN, sec);
+	}
+
+	static IEnumerator Fade(Graphic g, bool IN, float sec)
+	{
+		Color c = g.color;
 		float from = IN ? 0 : c.a;
 		float to = IN ? 1 : 0;
 		float t = 0;
 		while(t < 1)
 		{
 			t += (sec > 0) ? Time.deltaTime / sec : 1;
-			tex.color = new Color(c.r, c.g, c.b, Mathf.Lerp(from, to, t));
+			g.color = new Color(c.r, c.g, c.b, Mathf.Lerp(from, to, t));
 			yield return null;
 		}
 	}
