@@ -24,7 +24,7 @@ public class ToolTests
 	public void TheSkyKeepsTheCameraInItsLimitsAndAHoldLeaves()
 	{
 		var play = new Play("R_Sky").Run("wait 1");
-		var sky = Object.FindObjectOfType<R_SkyMG>();
+		var sky = GameObject.Find("R_SkyMG").GetComponent<R_SkyMG>();
 		Assert.InRange(sky.Cam.localPosition.y, 100, 180);
 		play.Run("down Sky", "wait 0.2", "move 5000 5000", "wait 0.2", "move 5000 5001", "wait 0.2");
 		Assert.Equal(sky.limit[1].x, sky.Cam.localPosition.x, 3);

@@ -27,14 +27,13 @@ namespace UnityEngine
 
 		/// Called with the scene's name each time a scene has been loaded.
 		public static Action<string> SceneLoaded = name => { };
-		public static string SceneName { get; private set; }
 
 		/// Clears every object, coroutine, builder and the input state (a fresh start of the player).
 		public static void Reset()
 		{
 			objects.Clear(); coroutines.Clear(); pendingAwake.Clear(); pendingDestroy.Clear();
 			scenes.Clear(); buildOrder.Clear(); prefabs.Clear(); assets.Clear();
-			building = 0; nextScene = null; buildingAsset = false; frame = 0; time = 0; SceneName = null;
+			building = 0; nextScene = null; buildingAsset = false; frame = 0; time = 0;
 			Input.Clear();
 		}
 
@@ -53,7 +52,6 @@ namespace UnityEngine
 			if (!scenes.ContainsKey(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings"); return; }
 			foreach (var go in objects.ToList())
 				if (go.transform.parent == null && !go.keep && !go.asset) DestroyNow(go);
-			SceneName = name;
 			Build(scenes[name]);
 			SceneLoaded(name);
 			var index = IndexOf(name);

@@ -39,11 +39,6 @@ namespace UnityEngine
 		{
 			return Engine.Live().Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<T>()).ToArray();
 		}
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (var go in Engine.Live()) if (go.activeInHierarchy) { var c = go.GetComponent<T>(); if (c != null) return c; }
-			return null;
-		}
 	}
 
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
@@ -226,12 +221,6 @@ namespace UnityEngine
 			return c;
 		}
 		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			var m = Engine.FindMethod(GetType(), methodName, value);
-			return StartCoroutine((IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new[] { value } : new object[0]));
-		}
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines) if (c.routine == routine) c.done = true; }
 		public void StopCoroutine(string methodName)
@@ -239,7 +228,5 @@ namespace UnityEngine
 			foreach (var c in Engine.coroutines)
 				if (c.owner == this && c.routine.GetType().Name.Contains("<" + methodName + ">")) c.done = true;
 		}
-		public void StopAllCoroutines() { foreach (var c in Engine.coroutines) if (c.owner == this) c.done = true; }
-		public static void print(object message) { Debug.Log(message); }
 	}
 }

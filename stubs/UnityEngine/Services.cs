@@ -96,15 +96,12 @@ namespace UnityEngine
 		public void Stop() { isPlaying = false; }
 		public void Pause() { isPlaying = false; }
 		public void UnPause() { isPlaying = true; }
-		public void PlayOneShot(AudioClip clip) { }
 	}
 
 	public class ParticleSystem : Component
 	{
-		public void Emit(int count) { }
 		public void Play() { }
 		public void Stop() { }
-		public void Clear() { }
 	}
 
 	public class Animator : Behaviour
@@ -116,8 +113,7 @@ namespace UnityEngine
 
 	public class Rigidbody2D : Component
 	{
-		public Vector2 velocity;
-		public void AddRelativeForce(Vector2 force, ForceMode2D mode) { velocity += force; }
+		public void AddRelativeForce(Vector2 force, ForceMode2D mode) { }
 	}
 
 	public class Light : Behaviour

@@ -11,7 +11,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<Action> listeners = new List<Action>();
 		public void AddListener(Action call) { listeners.Add(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (var l in listeners.ToArray()) l(); }
 	}
 
@@ -19,7 +18,6 @@ namespace UnityEngine.Events
 	{
 		readonly List<Action<T0>> listeners = new List<Action<T0>>();
 		public void AddListener(Action<T0> call) { listeners.Add(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke(T0 arg) { foreach (var l in listeners.ToArray()) l(arg); }
 	}
 }
