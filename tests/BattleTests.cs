@@ -6,15 +6,10 @@ public class BattleTests
 	// A battle (MG 3) against the given enemy of layer 0; change adjusts the records before they are saved.
 	static Play Battle(int enemy, Action<JsPlayer, JsPlayerSub> change = null)
 	{
-		return new Play("Dream", path =>
+		return Play.Slot("Dream", (p, p2, pr) =>
 		{
-			var p = JsDataManager.NewPlayer(0);
-			var p2 = JsDataManager.NewPlayerSub(0);
 			p2.MG = 3; p2.EnemyId = enemy; p.DreamTime = 40; p.DP = 30; p.Confidence = 5;
 			change?.Invoke(p, p2);
-			JsDataManager.SaveScene(p);
-			JsDataManager.SaveSceneSub(p2);
-			JsDataManager.SaveSceneR(JsDataManager.NewPlayerR(0));
 		}).Run("wait 3");
 	}
 

@@ -6,16 +6,11 @@ public class DreamEventTests
 	// A drama (MG 2) of layer 0 with the given id; change adjusts the records before they are saved.
 	static Play Drama(int id, Action<JsPlayer, JsPlayerSub> change = null)
 	{
-		return new Play("Dream", path =>
+		return Play.Slot("Dream", (p, p2, pr) =>
 		{
-			var p = JsDataManager.NewPlayer(0);
-			var p2 = JsDataManager.NewPlayerSub(0);
 			p2.MG = 2; p2.DramaId = id; p.DreamTime = 40; p.DP = 30; p.Confidence = 5;
 			p.Belongings = new[] { 1, 7, 0, 0, 0, 0, 0, 0, 0, 0, 0 };
 			change?.Invoke(p, p2);
-			JsDataManager.SaveScene(p);
-			JsDataManager.SaveSceneSub(p2);
-			JsDataManager.SaveSceneR(JsDataManager.NewPlayerR(0));
 		});
 	}
 

@@ -6,16 +6,10 @@ public class DreamTests
 	// Slot 0 in the dream at the given MG, layer and depth; change adjusts the records before they are saved.
 	static Play Dream(string scene, int mg, int layer, int depth, Action<JsPlayer, JsPlayerSub, JsPlayerR> change = null)
 	{
-		return new Play(scene, path =>
+		return Play.Slot(scene, (p, p2, pr) =>
 		{
-			var p = JsDataManager.NewPlayer(0);
-			var p2 = JsDataManager.NewPlayerSub(0);
-			var pr = JsDataManager.NewPlayerR(0);
 			p2.MG = mg; p2.Layer = layer; p.Depth = depth; p.DreamTime = 40; p.DP = 30;
 			change?.Invoke(p, p2, pr);
-			JsDataManager.SaveScene(p);
-			JsDataManager.SaveSceneSub(p2);
-			JsDataManager.SaveSceneR(pr);
 		});
 	}
 

@@ -7,16 +7,11 @@ public class ItemHeartTests
 	// In the field (MG 1) with five belongings: candy (heal), branch (arm), plush (friend), heal skill, herb (emotion heal).
 	static Play Field(Action<JsPlayer, JsPlayerSub> change = null, int mg = 1)
 	{
-		return new Play("Dream", path =>
+		return Play.Slot("Dream", (p, p2, pr) =>
 		{
-			var p = JsDataManager.NewPlayer(0);
-			var p2 = JsDataManager.NewPlayerSub(0);
 			p2.MG = mg; p.DreamTime = 40; p.DP = 30; p.HP = 5;
 			p.Belongings = new[] { 1, 5, 2, 3, 8, 0, 0, 0, 0, 0, 0 };
 			change?.Invoke(p, p2);
-			JsDataManager.SaveScene(p);
-			JsDataManager.SaveSceneSub(p2);
-			JsDataManager.SaveSceneR(JsDataManager.NewPlayerR(0));
 		}).Run("wait 3");
 	}
 

@@ -19,6 +19,21 @@ public class Play
 		Program.Start(scene, SavePath, seed);
 	}
 
+	// Fresh records in slot 0 (the sample save's slot in use), adjusted by change before they are saved.
+	public static Play Slot(string scene, Action<JsPlayer, JsPlayerSub, JsPlayerR> change)
+	{
+		return new Play(scene, path =>
+		{
+			var p = JsDataManager.NewPlayer(0);
+			var p2 = JsDataManager.NewPlayerSub(0);
+			var pr = JsDataManager.NewPlayerR(0);
+			change(p, p2, pr);
+			JsDataManager.SaveScene(p);
+			JsDataManager.SaveSceneSub(p2);
+			JsDataManager.SaveSceneR(pr);
+		});
+	}
+
 	public Play Run(params string[] commands)
 	{
 		foreach (var c in commands) { Program.Run(c); seen.AppendLine(Shown); }

@@ -6,18 +6,12 @@ public class RealityDayTests
 	// Slot 0 in use, at the given MG and layer; change then adjusts the records before they are saved.
 	static Play Day(string scene, int mg, int layer, Action<JsPlayer, JsPlayerSub, JsPlayerR> change)
 	{
-		return new Play(scene, path =>
+		return Play.Slot(scene, (p, p2, pr) =>
 		{
-			var p = JsDataManager.NewPlayer(0);
-			var p2 = JsDataManager.NewPlayerSub(0);
-			var pr = JsDataManager.NewPlayerR(0);
 			p2.MG = mg;
 			p2.Layer = layer;
 			pr.HandleName = "Yume01";
 			change(p, p2, pr);
-			JsDataManager.SaveScene(p);
-			JsDataManager.SaveSceneSub(p2);
-			JsDataManager.SaveSceneR(pr);
 		});
 	}
 

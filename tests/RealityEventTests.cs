@@ -3,22 +3,14 @@ using Xunit;
 public class RealityEventTests
 {
 	// A save right after a new game in slot 0: MG 8 and the given drama.
-	static Play Event(int drama, int timeline = 0, int state = 0)
+	static Play Event(int drama)
 	{
-		return new Play("R_Event", path =>
+		return Play.Slot("R_Event", (p, p2, pr) =>
 		{
-			var p = JsDataManager.NewPlayer(0);
-			p.EventTimeline = timeline;
-			p.EventState = state;
-			var p2 = JsDataManager.NewPlayerSub(0);
 			p2.MG = 8;
 			p2.DramaId = drama;
-			var pr = JsDataManager.NewPlayerR(0);
 			pr.BaseDT = 16;
 			pr.BaseConf = 2.5f;
-			JsDataManager.SaveScene(p);
-			JsDataManager.SaveSceneSub(p2);
-			JsDataManager.SaveSceneR(pr);
 		});
 	}
 
