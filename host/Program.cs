@@ -31,7 +31,7 @@ public static class Program
 		Engine.Reset();
 		PlayerPrefs.FilePath = save;
 		if (seed.HasValue) UnityEngine.Random.InitState(seed.Value);
-		Engine.SceneLoaded = name => Console.WriteLine("scene " + name);
+		Engine.SceneLoaded = name => { Console.WriteLine("scene " + name); eventSystem = GameObject.Find("EventSystem"); };
 		// build order: 0 PreTitle, 1 Title, 2 Dream
 		Engine.AddScene("PreTitle", PreTitleScene.Build);
 		Engine.AddScene("Title", TitleScene.Build);
@@ -96,21 +96,20 @@ public static class Program
 				for (int n = (int)Math.Round(Num(words[1]) * 30); n > 0; n--) Engine.Frame();
 				break;
 			case "click":
-				var target = Find(words[1]);
+				var target = Reach(words[1]);
 				Input.Press(cx, cy);
 				Engine.Frame();
 				Input.Release();
 				var button = target?.GetComponent<Button>();
-				if (button && button.enabled && button.interactable) button.onClick.Invoke();
+				if (button && button.enabled && button.interactable) Deliver(button.onClick.Invoke);
 				Engine.Frame();
 				break;
 			case "down":
 				Input.Press(words.Length > 3 ? Num(words[2]) : cx, words.Length > 3 ? Num(words[3]) : cy);
-				var trigger = Find(words[1])?.GetComponent<EventTrigger>();
-				var graphic = trigger?.GetComponent<Graphic>();
-				if (trigger && (!graphic || graphic.raycastTarget))
+				var trigger = Reach(words[1])?.GetComponent<EventTrigger>();
+				if (trigger)
 					foreach (var entry in trigger.triggers.Where(e => e.eventID == EventTriggerType.PointerDown))
-						entry.callback.Invoke(new BaseEventData());
+						Deliver(() => entry.callback.Invoke(new BaseEventData()));
 				Engine.Frame();
 				break;
 			case "move":
@@ -131,8 +130,8 @@ public static class Program
 				var field = Find(words[1])?.GetComponent<InputField>();
 				if (!field) break;
 				field.text = line.Trim().Substring(line.Trim().IndexOf(words[1]) + words[1].Length).TrimStart();
-				field.onValueChanged.Invoke(field.text);
-				field.onEndEdit.Invoke(field.text);
+				Deliver(() => field.onValueChanged.Invoke(field.text));
+				Deliver(() => field.onEndEdit.Invoke(field.text));
 				break;
 			case "key":
 				Input.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
@@ -151,6 +150,28 @@ public static class Program
 	public static string[] Show()
 	{
 		return UnityEngine.Object.FindObjectsOfType<Text>().Where(t => t.enabled && t.text != "").Select(t => t.gameObject.name + ": " + t.text).ToArray();
+	}
+
+	static GameObject eventSystem;
+
+	/// The object as Unity's event system reaches it: none while the scene's EventSystem is off,
+	/// nor when it is scaled to zero or its Graphic's raycastTarget is off.
+	static GameObject Reach(string name)
+	{
+		var go = Find(name);
+		if (!go || eventSystem && !eventSystem.activeSelf) return null;
+		var graphic = go.GetComponent<Graphic>();
+		if (graphic && !graphic.raycastTarget) return null;
+		for (var t = go.transform; t != null; t = t.parent)
+			if (t.localScale.x == 0 || t.localScale.y == 0) return null;
+		return go;
+	}
+
+	/// A listener's error is logged and the game goes on, as Unity's event system does.
+	static void Deliver(Action call)
+	{
+		try { call(); }
+		catch (Exception e) { Debug.LogError(e); }
 	}
 
 	static GameObject Find(string name)

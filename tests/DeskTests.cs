@@ -68,7 +68,10 @@ public class DeskTests
 	[Fact]
 	public void CopyingASlotNeedsRMAndTakesEighty()
 	{
-		var play = Desk((g, gr, pr) => g.RM = 100).Run("click Desk1", "click Desk1", "wait 2", "click Letter12", "click Write", "wait 2", "click Letter6", "click Write", "wait 1");
+		var play = Desk((g, gr, pr) => g.RM = 100).Run("click Desk1", "click Desk1", "wait 2", "click Letter12", "click Write", "wait 2", "click Letter0", "click Write", "wait 1");
+		Assert.Equal(100, JsDataManager.LoadGlobalInfo().RM);
+		Assert.DoesNotContain("上書き", play.Seen);
+		play.Run("click Letter6", "click Write", "wait 1");
 		Assert.Equal(20, JsDataManager.LoadGlobalInfo().RM);
 		Assert.Equal("Yume01", JsDataManager.LoadPlayerR(2).HandleName);
 		Assert.Equal(6, JsDataManager.LoadPlayerSub(2).MG);

@@ -21,6 +21,14 @@ public class ToolTests
 	}
 
 	[Fact]
+	public void AListenersErrorIsLoggedAndTheNextCommandStillRuns()
+	{
+		var play = new Play("_RESET", path => System.IO.File.WriteAllText(path, "{}")).Run("click Save", "click Glo");
+		Assert.Contains("error: System.NullReferenceException", play.Output);
+		Assert.Equal(15, JsDataManager.LoadGlobalInfo().RM);
+	}
+
+	[Fact]
 	public void TheSkyKeepsTheCameraInItsLimitsAndAHoldLeaves()
 	{
 		var play = new Play("R_Sky").Run("wait 1");

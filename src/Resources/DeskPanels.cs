@@ -30,8 +30,9 @@ public static class DeskPanels
 		for (int i = 0; i < 13; i++)
 		{
 			int n = i;
-			Button b = Button("Letter" + i, mg.paper.transform, () => mg.Chosen(n));
-			mg.Name[i] = b.gameObject.AddComponent<Text>();
+			GameObject b = Obj("Letter" + i, mg.paper.transform);
+			b.AddComponent<Button>().onClick.AddListener(() => mg.Chosen(n));
+			mg.Name[i] = b.AddComponent<Text>();
 		}
 		mg.Name[12].gameObject.AddComponent<Outline>();
 		mg.SubT = RoomText("LetterText", go.transform);
