@@ -22,17 +22,19 @@ public class RealityDayTests
 		{
 			pr.Day = 4; pr.TL_Day = 4; pr.Money = 100; pr.Motivation = 3;
 			pr.DeadText = "真夜中まで働いて 50 のＺＰを稼いだ。";
-			pr.WorkFlg[0] = true; p.SceneSub[0] = 1;
+			pr.WorkFlg = new[] { true, true, true }; p.SceneSub[0] = 1;
 		}).Run("wait 2");
 		Assert.Contains("Text0: 真夜中まで働いて 50 のＺＰを稼いだ。", play.Shown);
 		Assert.Contains("Text2: 黒猫の瓶が売り切れた。", play.Shown);
+		Assert.Contains("Text3: 呪いの人形が売り切れた。", play.Shown);
+		Assert.Matches("Text5: .+", play.Shown);
 		play.Run("tap", "wait 2");
 		Assert.Contains("Date1: 9/30  @Yume01", play.Shown);
 		play.Run("tap", "wait 0.5");
 		var pr2 = JsDataManager.LoadPlayerR(0);
 		Assert.Equal(5, pr2.Day);
 		Assert.Equal(5, pr2.TL_Day);
-		Assert.False(pr2.WorkFlg[0]);
+		Assert.Equal(new[] { false, false, false }, pr2.WorkFlg);
 		Assert.Equal(6, JsDataManager.LoadPlayerSub(0).MG);
 		Assert.Contains("scene R_Room", play.Output);
 	}
@@ -63,21 +65,28 @@ public class RealityDayTests
 		var play = Day("R_Room", 6, 1, (p, p2, pr) =>
 		{
 			p.SceneSub[3] = -1; pr.Motivation = 5; pr.TL_Day = 3; pr.RealityDramaFlg[0] = true;
-			pr.BaggageFlg[12] = true;	// カテゴリ1（サイダー）の2番
+			pr.BaggageFlg[14] = true;	// カテゴリ1（サイダー）の4番：ラムネ×５
 		}).Run("wait 1.5");
 		Assert.Contains("RoomText: ピンポーン！", play.Shown);
 		play.Run("tap", "wait 0.5");
 		Assert.Contains("RoomText: 宅配便だ！", play.Shown);
 		play.Run("tap", "wait 0.5");
-		Assert.Contains("RoomText: Kauzou.Ichibaからエナジードリンクが届いた！", play.Shown);
+		Assert.Contains("RoomText: Kauzou.Ichibaからラムネ×５が届いた！", play.Shown);
 		play.Run("tap", "wait 0.5", "tap", "wait 0.5");
 		Assert.Contains("RoomText: 麻からメロンソーダが届いた！", play.Shown);
 		var pr2 = JsDataManager.LoadPlayerR(0);
-		Assert.Equal(1, pr2.ShopItem1[2]);
-		Assert.Equal(1, pr2.ShopItem1[1]);
-		Assert.False(pr2.BaggageFlg[12]);
+		Assert.Equal(new[] { 5, 1, 0, 0 }, pr2.ShopItem1);
+		Assert.False(pr2.BaggageFlg[14]);
 		play.Run("tap", "wait 1", "click Item3", "wait 0.2");
 		Assert.Contains("scene R_Cook", play.Output);
+	}
+
+	[Fact]
+	public void AToyStaysOwnedAfterASecondVisitToTheRoom()
+	{
+		var play = Day("R_Room", 6, 1, (p, p2, pr) => { p.SceneSub[3] = 0; pr.Motivation = 5; pr.ShopItem3_Nui[0] = true; }).Run("wait 1");
+		new Play("R_Room", after: play).Run("wait 1");
+		Assert.True(JsDataManager.LoadPlayerR(0).ShopItem3_Nui[0]);
 	}
 
 	[Fact]
@@ -119,6 +128,10 @@ public class RealityDayTests
 		Assert.Contains("CookText: まず食材を選ばないと。", play.Shown);
 		play.Run("click Food0", "click Seasoning0", "click Cook", "wait 3");
 		Assert.Matches("CookText: 『.*』(ができた！|が完成した！|を作ってしまった...)", play.Shown);
+		play.Run("tap", "wait 0.5");
+		Assert.Matches("CookText: (微妙...|おいしい！|最高においしい！！)", play.Shown);
+		play.Run("wait 1");
+		Assert.Matches("CookText: (微妙...|おいしい！|最高においしい！！)", play.Shown);
 		var pr2 = JsDataManager.LoadPlayerR(0);
 		Assert.Equal(0, pr2.Food[0]);
 		Assert.Equal(1, JsDataManager.LoadPlayer(0).SceneSub[1]);

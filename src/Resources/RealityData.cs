@@ -41,6 +41,7 @@ public static class RealityData
 			Item("ラムネ", BagCat.cider, 20, Money.ZP, "やる気＋５"),
 			Item("メロンソーダ", BagCat.cider, 40, Money.ZP, "やる気＋１０"),
 			Item("エナジードリンク", BagCat.cider, 80, Money.ZP, "やる気＋２０"),
+			Item("手作りサイダー", BagCat.cider, 0, Money.ZP, "非売品"),
 			Item("ラムネ×５", BagCat.cider, 90, Money.ZP, "やる気＋５を５本"),
 			Item("見張りの枕", BagCat.card, 30, Money.RM, "夢の中で周りが見える"),
 			Item("旅の枕", BagCat.card, 50, Money.RM, "夢の中で持ち物が増える"),

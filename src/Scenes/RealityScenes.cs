@@ -15,8 +15,8 @@ public static class RealityScene
 		mg.ImgBack = Image("ImgBack", canvas);
 		mg.Img = new Image[] { Image("Img0", canvas), Image("Img1", canvas) };
 		mg.date = new Text[] { Text("Date0", canvas, "ＰＭ ０:００"), Text("Date1", canvas) };
-		mg.text = new Text[5];
-		for (int i = 0; i < 5; i++) mg.text[i] = Text("Text" + i, canvas);
+		mg.text = new Text[6];
+		for (int i = 0; i < 6; i++) mg.text[i] = Text("Text" + i, canvas);
 	}
 }
 
@@ -110,11 +110,21 @@ public static class R_CookScene
 		mg.cookT = RoomText("CookText", canvas);
 		mg.Ftex = Text("FoodName", canvas);
 		mg.Stex = Text("SeasoningName", canvas);
+		mg.ScrollPanel = new ScrollPanel[2];
+		for (int i = 0; i < 2; i++)
+		{
+			int n = i;
+			mg.ScrollPanel[i] = Obj("Scroll" + i, canvas).AddComponent<ScrollPanel>();
+			mg.ScrollPanel[i].par = (RectTransform)mg.ScrollPanel[i].transform;
+			mg.ScrollPanel[i].rect = Rect("List" + i, mg.ScrollPanel[i].par);
+			mg.ScrollPanel[i].rect.sizeDelta = new Vector2(100, 300);
+			OnDown(mg.ScrollPanel[i].gameObject, () => mg.PanelDrag(n));
+		}
 		mg.FinList = new RectTransform[4];
 		for (int i = 0; i < 4; i++)
 		{
 			int n = i;
-			Button b = Button("Food" + i, canvas, () => mg.FoodChosen(n));
+			Button b = Button("Food" + i, mg.ScrollPanel[0].rect, () => mg.FoodChosen(n));
 			b.gameObject.AddComponent<Text>();
 			mg.FinList[i] = (RectTransform)b.transform;
 		}
@@ -123,19 +133,13 @@ public static class R_CookScene
 		for (int i = 0; i < 3; i++)
 		{
 			int n = i;
-			Button b = Button("Seasoning" + i, canvas, () => mg.SeasoningChosen(n));
+			Button b = Button("Seasoning" + i, mg.ScrollPanel[1].rect, () => mg.SeasoningChosen(n));
 			b.gameObject.AddComponent<Text>().text = seasonings[i];
 			mg.SinList[i] = (RectTransform)b.transform;
 			mg.SinList[i].localScale = Vector3.zero;
 		}
 		mg.FselectRect = Rect("FoodSelect", canvas);
 		mg.SselectRect = Rect("SeasoningSelect", canvas);
-		mg.ScrollPanel = new ScrollPanel[2];
-		for (int i = 0; i < 2; i++)
-		{
-			mg.ScrollPanel[i] = Obj("Scroll" + i, canvas).AddComponent<ScrollPanel>();
-			mg.ScrollPanel[i].rect = mg.ScrollPanel[i].par = (RectTransform)mg.ScrollPanel[i].transform;
-		}
 		mg.But = new Button[] { Button("Cook", canvas, mg.Cook), Button("Back", canvas, mg.Back) };
 		mg.ButT = new Text[] { Text("CookLabel", mg.But[0].transform, "料理する"), Text("BackLabel", mg.But[1].transform, "戻る") };
 		mg.ButStr = new string[] { "料理する", "これを作る！", "食材がない...", "わざと焦がす" };

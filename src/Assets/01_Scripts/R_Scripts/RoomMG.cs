@@ -77,6 +77,7 @@ public class RoomMG : MonoBehaviour{
 		chosen = false;
 	}
 	public virtual void Draw(){
+		bool[] owned = (bool[])PR.ShopItem3_Nui.Clone();
 		// nuifunwari
 		while(PR.ShopItem3_Nui[0] || PR.ShopItem3_Nui[1] || PR.ShopItem3_Nui[2] || PR.ShopItem3_Nui[3] || PR.ShopItem3_Nui[4] || PR.ShopItem3_Nui[5]){
 			for(int i = 0; i < PR.ShopItem3_Nui.Length; i++){
@@ -95,6 +96,7 @@ public class RoomMG : MonoBehaviour{
 				}
 			}
 		}
+		PR.ShopItem3_Nui = owned;
 	}
 
 	public virtual void TextTap(){

@@ -168,6 +168,7 @@ public class R_CookMG : MonoBehaviour {
 
         while (!Input.GetMouseButtonDown(0))
             yield return null;
+        yield return null;
 
         //感想
         int motiStr = 0;
@@ -221,18 +222,23 @@ public class R_CookMG : MonoBehaviour {
         StartCoroutine(cookT.Draw("...何も出来上がらなかった。", 0.5f));
         while (!Input.GetMouseButtonDown(0))
             yield return null;
+        yield return null;
         StartCoroutine(cookT.Draw("何一つ残る物の無い", 0.5f));
         while (!Input.GetMouseButtonDown(0))
             yield return null;
+        yield return null;
         StartCoroutine(cookT.Draw("不毛の焼け野原の如き惨状。", 0.5f));
         while (!Input.GetMouseButtonDown(0))
             yield return null;
+        yield return null;
         StartCoroutine(cookT.Draw("瓦礫を撤去し、戦場の骸達を悼む余裕も無く", 0.5f));
         while (!Input.GetMouseButtonDown(0))
             yield return null;
+        yield return null;
         StartCoroutine(cookT.Draw("項垂れて粛々と敗戦処理を終える頃には", 0.5f));
         while (!Input.GetMouseButtonDown(0))
             yield return null;
+        yield return null;
         StartCoroutine(cookT.Draw("時既に深夜を回っていた....", 0.5f));
         while (!Input.GetMouseButtonDown(0))
             yield return null;
