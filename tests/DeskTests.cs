@@ -45,7 +45,7 @@ public class DeskTests
 	[Fact]
 	public void MusicPlaysAnUnlockedTrackAndShowsItsTitle()
 	{
-		var play = Desk((g, gr, pr) => g.GotMusic[3] = true).Run("click PC", "wait 3", "click Desk9", "click Desk9", "wait 0.5");
+		var play = Desk((g, gr, pr) => g.GotMusic[3] = true).Run("click PC", "wait 3", "click Desk5", "click Desk5", "click Desk9", "click Desk9", "wait 0.5");
 		Assert.Contains("TableText: A Fairy In The Attic", play.Shown);
 	}
 
@@ -75,8 +75,11 @@ public class DeskTests
 		Assert.Equal(20, JsDataManager.LoadGlobalInfo().RM);
 		Assert.Equal("Yume01", JsDataManager.LoadPlayerR(2).HandleName);
 		Assert.Equal(6, JsDataManager.LoadPlayerSub(2).MG);
+		play.Run("tap", "wait 1", "click Desk0", "click Desk0", "wait 3", "tap", "wait 0.5", "tap", "wait 1");
+		Assert.True(JsDataManager.LoadPlayerR(0).Essay > 0);
+		Assert.Equal(0, JsDataManager.LoadPlayerR(2).Essay);
 
-		play = Desk((g, gr, pr) => g.RM = 40).Run("click Desk1", "click Desk1", "wait 2", "click Letter12", "wait 0.5");
+		play = Desk((g, gr, pr) => g.RM = 70).Run("click Desk1", "click Desk1", "wait 2", "click Letter12", "wait 0.5");
 		Assert.Contains("ＲＭが不足しています！", play.Shown);
 	}
 
@@ -86,11 +89,25 @@ public class DeskTests
 		var play = Desk((g, gr, pr) => { for (int i = 1; i <= 12; i++) gr.KeepWord[i] = 1; })
 			.Run("click Desk2", "click Desk2", "wait 2", "click SenryuWrite", "wait 12");
 		Assert.Contains("どれにしようかな？", play.Shown);
-		play.Run("click Hanshi1", "click Hanshi1", "wait 1", "click SenryuWrite", "wait 1", "click SenryuWrite", "wait 2");
+		play.Run("click Hanshi1", "click Hanshi1", "wait 1");
+		Assert.Contains("どの語句を直そう？", play.Shown);
+		var line = UnityEngine.GameObject.Find("Line1_0").GetComponent<UnityEngine.UI.Text>();
+		var before = line.text;
+		play.Run("click Line1_0", "click SenryuWrite", "wait 6");
+		Assert.NotEqual(before, line.text);
+		play.Run("click SenryuWrite", "wait 2");
 		var pr2 = JsDataManager.LoadPlayerR(0);
-		Assert.All(pr2.Motto, w => Assert.InRange(w, 2, 12));
+		Assert.Equal(AllKeep.Word[pr2.Motto[0]], line.text);
+		Assert.All(pr2.Motto, w => Assert.InRange(w, 1, 12));
 		Assert.Contains("SignDate1: 9/30", play.Shown);
 		Assert.Contains("SignName1: Yume01", play.Shown);
+	}
+
+	[Fact]
+	public void OneKeptWordMakesAPoorSenryu()
+	{
+		var play = Desk((g, gr, pr) => gr.KeepWord[5] = 1).Run("click Desk2", "click Desk2", "wait 2", "click SenryuWrite", "wait 12");
+		Assert.Contains("SenryuText: これはヒドイ", play.Shown);
 	}
 
 	[Fact]
@@ -115,12 +132,12 @@ public class DeskTests
 		play.Run("click Category3", "click Card0");
 		Assert.Contains("これは持ってたはず...", play.Shown);
 		play.Run("click Category0", "click Card0", "click Card0", "wait 1");
-		Assert.Contains("CS2JS message:buy:0", play.Output);
+		Assert.Contains("CS2JS message:buy:1", play.Output);
 		Assert.Equal(10, JsDataManager.LoadGlobalInfo().RM);
 
-		UnityEngine.GameObject.Find("JS2CS").GetComponent<UnityEngine.UI.Text>().text = "bought:2";
+		UnityEngine.GameObject.Find("JS2CS").GetComponent<UnityEngine.UI.Text>().text = "bought:1";
 		play.Run("wait 0.1");
-		Assert.Equal(310, JsDataManager.LoadGlobalInfo().RM);
+		Assert.Equal(130, JsDataManager.LoadGlobalInfo().RM);
 	}
 
 	[Fact]
@@ -135,5 +152,14 @@ public class DeskTests
 		Assert.True(pr2.MessageIsRead[0]);
 		Assert.Equal(1, pr2.MessageIsReplyed[0]);
 		Assert.Equal(5, pr2.MessageReceived[2]);
+	}
+
+	[Fact]
+	public void TheInboxShowsItsFifthMailOnTheSecondPage()
+	{
+		var play = Desk((g, gr, pr) => { for (int i = 0; i < 5; i++) pr.MessageReceived[i] = 4; })
+			.Run("click PC", "wait 3", "click Desk10", "click Desk10", "wait 6", "click MailPageNext", "wait 0.5");
+		Assert.Contains("MailFrom0: ポエマー加藤", play.Shown);
+		Assert.DoesNotContain("MailFrom1:", play.Shown);
 	}
 }

@@ -54,7 +54,14 @@ public static class DeskPanels
 			int n = i;
 			Button b = Button("Hanshi" + i, go.transform, () => mg.Chosen(n));
 			Hanshi h = b.gameObject.AddComponent<Hanshi>();
-			h.tex = new Text[] { Text("Line" + i + "_0", b.transform), Text("Line" + i + "_1", b.transform), Text("Line" + i + "_2", b.transform) };
+			h.tex = new Text[3];
+			for (int j = 0; j < 3; j++)
+			{
+				int l = n * 3 + j;
+				h.tex[j] = Text("Line" + i + "_" + j, b.transform);
+				h.tex[j].raycastTarget = false;
+				h.tex[j].gameObject.AddComponent<Button>().onClick.AddListener(() => mg.LineChosen(l));
+			}
 			h.sign = new Text[] { Text("SignDate" + i, b.transform), Text("SignName" + i, b.transform) };
 			h.stamp = Image("Stamp" + i, b.transform);
 			mg.Hanshi[i] = h;

@@ -20,6 +20,7 @@ public static class RealityData
 			Mail("よかった", -1, 99, From.michika, "それならよかった。", new string[0], new int[0]),
 			Mail("大丈夫？", -1, 99, From.michika, "今度お茶しよ。", new string[0], new int[0]),
 			Mail("仕送り", 0, 3, From.mother, "お金送っておいたよ。", new string[0], new int[0]),
+			Mail("今日の一句", -1, 1, From.poemer, "夢の中\nまた夢を見る\n秋の夜", new string[0], new int[0]),
 		};
 		return go;
 	}
@@ -36,6 +37,7 @@ public static class RealityData
 		GameObject go = SceneParts.Root(path);
 		ShopItemList list = go.AddComponent<ShopItemList>();
 		list.Id = new ShopItem[] {
+			Item("0RM", BagCat.money, 0, Money.JPY, "非売品"),
 			Item("120RM", BagCat.money, 120, Money.JPY, "ＲＭ１２０"),
 			Item("300RM", BagCat.money, 300, Money.JPY, "ＲＭ３００"),
 			Item("ラムネ", BagCat.cider, 20, Money.ZP, "やる気＋５"),

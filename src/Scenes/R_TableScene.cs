@@ -35,6 +35,7 @@ public static class R_TableScene
 			int n = i;
 			Button b = Button("Desk" + i, canvas, () => { if (n == 4) mg.Stand(); else mg.Chosen(n); });
 			b.interactable = n == 4;
+			b.gameObject.SetActive(n < 5 || n > 7);	// FnB、BBS、PBは中身がない
 			mg.But[i] = b.GetComponent<Image>();
 			mg.ButT[i] = Text("DeskLabel" + i, b.transform, labels[i]);
 			if (i > 4)

@@ -183,7 +183,7 @@ public class R_SenRyuSubMG : MonoBehaviour
 		{
 			if (!this.rest[j])
 			{
-				int num = UnityEngine.Random.Range(1, this.list.Count);
+				int num = UnityEngine.Random.Range(0, this.list.Count);
 				this.Ids[j] = this.list[num];
 			}
 			j++;

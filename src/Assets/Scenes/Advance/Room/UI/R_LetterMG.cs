@@ -54,7 +54,7 @@ public class R_LetterSubMG:MonoBehaviour{
 			StartCoroutine (SubT.Draw (List.Id [i].PosiComment, 0.4f));
 			Name [i].color = Color.blue;
 			if (choice != -1) Name [choice].color = Color.grey;
-			if(i == 12) if (G.RM >= 60) Name [i].color = new Color (1,1,0.8f,1); else {StartCoroutine(SubT.Draw("ＲＭが不足しています！",0.2f));return;}
+			if(i == 12) if (G.RM >= 80) Name [i].color = new Color (1,1,0.8f,1); else {StartCoroutine(SubT.Draw("ＲＭが不足しています！",0.2f));return;}
 		}
 		choice = i;
 		But[0].text = ButStr[1];
@@ -240,6 +240,7 @@ public class R_LetterSubMG:MonoBehaviour{
 		yield return null;
 		while (!Input.GetMouseButtonDown (0))
 			yield return null;
+		P.Id = P2.Id = PR.Id = G.UsingSlot;
 		StartCoroutine (GameObject.FindWithTag ("MG").GetComponent<R_TableMG>().SubCancel ());
 		Destroy (gameObject, 0.45f); 
 	}
