@@ -3,12 +3,12 @@ using Xunit;
 
 public class BattleTests
 {
-	// A battle (MG 3) against the given enemy of layer 0; change adjusts the records before they are saved.
+	// A battle (MG 3) against the given enemy of layer 1; change adjusts the records before they are saved.
 	static Play Battle(int enemy, Action<JsPlayer, JsPlayerSub> change = null)
 	{
 		return Play.Slot("Dream", (p, p2, pr) =>
 		{
-			p2.MG = 3; p2.EnemyId = enemy; p.DreamTime = 40; p.DP = 30; p.Confidence = 5;
+			p2.MG = 3; p2.Layer = 1; p2.EnemyId = enemy; p.DreamTime = 40; p.DP = 30; p.Confidence = 5;
 			change?.Invoke(p, p2);
 		}).Run("wait 3");
 	}
@@ -44,6 +44,26 @@ public class BattleTests
 		Assert.Equal(1, pl.P.DreamTime);
 		Assert.Contains("回復した！", play.Seen);
 		Assert.Equal(1, pl.P.E_Turn);
+	}
+
+	[Fact]
+	public void ASkillIsRefusedWhileItCools()
+	{
+		var play = Battle(0, (p, p2) => { p.HP = 4; p.Skill[0] = 0; p.DreamTime = 10; p.E_HP = 60; p.E_Turn = 1; }).Run(Drag(100, 0)).Watch(8);
+		var pl = UnityEngine.GameObject.FindWithTag("Player").GetComponent<PlayerCtrl>();
+		Assert.Equal(2, pl.P.E_Turn);
+		play.Run(Drag(100, 0)).Watch(2);
+		Assert.Equal(2, pl.P.E_Turn);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(play.Output, "いやしを使った"));
+	}
+
+	[Fact]
+	public void AFriendAttacksAndCheersUp()
+	{
+		var play = Battle(0, (p, p2) => { p.Friend = 1; p2.FriendLV[1] = 5; p.HP = 6; p.E_HP = 90; p.E_Turn = 1; });
+		for (int i = 0; i < 12 && !(play.Seen.Contains("ミチカが飛びかかった！") && play.Seen.Contains("ミチカが励ましてくれた！")); i++) play.Run(Drag(0, 100)).Watch(7);
+		Assert.Matches("Sentence0: ミチカが飛びかかった！\nSentence1: うごめく影に\\d+のダメージを与えた！", play.Seen);
+		Assert.Matches("Sentence0: ミチカが励ましてくれた！\nSentence1: \\d+ 回復した！", play.Seen);
 	}
 
 	[Fact]

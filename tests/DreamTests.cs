@@ -64,11 +64,28 @@ public class DreamTests
 		Assert.Contains("NewEvent:D0_0", play.Output);
 		Assert.Equal(3, JsDataManager.LoadPlayerSub(0).GetDramaEnd(0)[0]);
 
-		play = Dream("Dream", 1, 0, 4).Run("wait 3").Run(Drag(0, 100, 0.3f)).Run("wait 0.5");
+		play = Dream("Dream", 1, 1, 3).Run("wait 3").Run(Drag(0, 100, 0.3f)).Run("wait 1.5").Run(Drag(0, 100, 0.3f)).Run("wait 0.5");
 		var p2 = JsDataManager.LoadPlayerSub(0);
 		Assert.Equal(2, p2.MG);
 		Assert.Equal(97, p2.DramaId);
 		Assert.Equal(0, p2.EnemyId);
+		play.Watch(1);
+		Assert.Contains("Sentence0: 黒いもやが現れた！", play.Seen);
+		Assert.Contains("EnemyName: 黒いもや", play.Seen);
+		play.Run("wait 3");
+		Assert.Contains("SystemMessage!うごめく影が現れた", play.Output);
+		Assert.Contains("GetBGM:5", play.Output);
+		Assert.True(JsDataManager.LoadGlobalInfo().GotMusic[5]);
+	}
+
+	[Fact]
+	public void WalkingDeepStartsTheMapsRandomDrama()
+	{
+		var play = Dream("Dream", 1, 1, 11).Run("wait 3").Run(Drag(0, 100, 0.3f)).Run("wait 1");
+		Assert.Contains("NewEvent:R1_Dice", play.Output);
+		var p2 = JsDataManager.LoadPlayerSub(0);
+		Assert.Equal(70, p2.DramaId);
+		Assert.Equal("R1_Dice", p2.DramaName);
 	}
 
 	[Fact]

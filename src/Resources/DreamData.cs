@@ -12,7 +12,7 @@ public static class DreamData
 		f.Cover2D = new int[] { 6, 8 }; f.Cover = new int[] { 2, 3 }; f.CoverGrow = new float[] { 0.3f, 0.5f };
 		f.HigherAction2D = 4; f.NormalAttack2D = 8; f.PinchAction = 0;
 		f.SkillType = new Sk_P[] { Sk_P.heal, Sk_P.attack }; f.SkillVal = new int[] { 3, 12 };
-		f.SkillText = new string[] { name + "が$Pを励ました！", name + "が飛びかかった！" };
+		f.SkillText = new string[] { "$Fが励ましてくれた！", name + "が飛びかかった！" };
 		f.DeadText = new string[] { name + "は倒れてしまった..." };
 		f.AttackComment = new string[] { "いくよ！" };
 		f.CoverComment = new string[] { "危ない！" };
@@ -116,7 +116,7 @@ public static class DreamData
 		return go;
 	}
 
-	// DataList/Ly/Map{層}_{レーン}：歩ける範囲（0〜20、前後とも可）、ドラマ地点10、遭遇5〜7、アイコン2〜3、ランダムドラマ（確率0）
+	// DataList/Ly/Map{層}_{レーン}：歩ける範囲（0〜20、前後とも可）、ドラマ地点10、遭遇5〜7（層0は案内の層で遭遇なし）、アイコン2〜3、ランダムドラマ12〜20
 	public static GameObject Map(string path)
 	{
 		GameObject go = SceneParts.Root(path);
@@ -126,14 +126,15 @@ public static class DreamData
 		LY.D_Id = new int[] { 0 };
 		LY.D_Happen = new int[] { 10 };
 		LY.R_List = new GameObject[] { Resources.Load<GameObject>("EventDrama/R" + path.Substring(path.Length - 3, 1) + "_Dice") };
-		LY.R_Range = new int[] { 0, 20 };
+		LY.R_Range = new int[] { 12, 20 };
 		LY.E_Series = new int[] { 0 };
-		LY.E_Id = new int[] { 0 };
-		LY.E_Range = new int[] { 5, 7 };
+		bool guide = path.Substring(path.Length - 3, 1) == "0";
+		LY.E_Id = guide ? new int[0] : new int[] { 0 };
+		LY.E_Range = guide ? new int[0] : new int[] { 5, 7 };
 		LY.I_List = new GameObject[] { Resources.Load<GameObject>("FieldIcon/Icon0") };
 		LY.I_Range = new int[] { 2, 3 };
 		LY.EncountPX = new float[] { 1, 0 };
-		LY.RandomPX = new float[] { 0, 0 };
+		LY.RandomPX = new float[] { 0.3f, 0.1f };
 		LY.IconPX = new float[] { 1, 0 };
 		return go;
 	}

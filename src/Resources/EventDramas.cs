@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // EventDrama/D{層}_{id}, EventDrama/R{層}_{名前}：精神界のドラマ（タイムラインの子が状態、分岐は非表示の子）
-// D0_0 最初の夜、D0_1 選択と変化、D0_2 ショップ、D0_3 スキルショップ、D0_4 演出とスキップ、D0_97 遭遇、R0_Dice ランダム
+// D0_0 最初の夜、D0_1 選択と変化、D0_2 ショップ、D0_3 スキルショップ、D0_4 演出とスキップ、D1_97 遭遇、R0_Dice/R1_Dice ランダム
 public static class EventDramas
 {
 	public static GameObject Drama(string path)
@@ -106,11 +106,12 @@ public static class EventDramas
 				End(skipped, 1, 4, 1);
 				break;
 			}
-			case "D0_97":
-				Sentence(tl0, "Appear", "$Eが現れた！").gameObject.AddComponent<F_EnemyName>().appear = true;
+			case "D1_97":
+				Sentence(tl0, "Appear", "$Eが現れた！").gameObject.AddComponent<F_EnemyName>();
 				End(tl0, 3, 97, 1);
 				break;
 			case "R0_Dice":
+			case "R1_Dice":
 			{
 				stage.AddComponent<EventTag>().Lv = 2;
 				GameObject frame = Effect(State(tl0, "Frame"));

@@ -373,6 +373,7 @@ public class BattleMG : MonoBehaviour
         int sk = PL.Skill[s];
 
         yield return StartCoroutine(I.SkillEffect(list.SkillList[sk]));
+        PL.SkillCooling[s] = list.SkillList[sk].Cooling;
 
         playerEnd = true;
     }
@@ -689,13 +690,13 @@ public class BattleMG : MonoBehaviour
                 sen.tex[0] = str;
                 dmg = (int)(UnityBuiltins.parseFloat(point) / 10 * (F.Str[P.F_Class] + F.StrGrow[P.F_Class] * PL2.FriendLV[fr] + (UnityEngine.Random.value * 5)));
                 sen.tex[1] = Ename + "に" + dmg + "のダメージを与えた！";
-                sen.sec = new float[] { SEN.CalcSec(str) };
+                sen.sec = new float[] { SEN.CalcSec(str), SEN.CalcSec(sen.tex[1]) };
                 SEN.Stack(sen);
                 yield return new WaitForSeconds(0.4f);
                 E_Damage(dmg);
                 break;
             case Sk_P.heal:
-                if (PL.MHP == P.PM[4])
+                if (PL.HP == P.PM[4])
                 {
                     CancelAction(false);
                     yield break;

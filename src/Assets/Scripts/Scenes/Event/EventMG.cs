@@ -43,6 +43,9 @@ public class EventMG : MonoBehaviour {
 		EventName = drama.name;
 		stage = Instantiate(drama) as GameObject;
 		TL_js = stage.GetComponentsInChildren<TimelineCtrl>();
+		//遭遇：敵はまだもや（スコープはBattleMGと同じ）
+		if (P2.DramaId > 96)
+			PL.EN.Run(2, P.SceneSub[1] >= 2 ? 2 : P2.BattleScope ? 1 : 0, P2.EnemyId);
 
 		//進行中
 		SetDramaEnd(3);
@@ -54,9 +57,10 @@ public class EventMG : MonoBehaviour {
 		while (!SEN.alive) yield return null;
 
 		//セーブポイントかどうか
-		if (TL == 0 && now == 0)
+		if (TL == 0 && now == 0) {
 			Debug.Log("NewEvent:" + EventName);
-		else
+			P.SceneSub[0] = 0;	//ドラマの曲はまだ選ばれていない
+		} else
 			now--;
 		ImgSound();
 		StartCoroutine(Next());
