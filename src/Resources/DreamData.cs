@@ -120,17 +120,17 @@ public static class DreamData
 	public static GameObject Map(string path)
 	{
 		GameObject go = SceneParts.Root(path);
+		string ly = path.Substring(path.Length - 3, 1);
 		LyData LY = go.AddComponent<LyData>();
 		LY.Walkable = new int[] { 0, 20, 3 };
 		LY.EncounterType = 97;
 		LY.D_Id = new int[] { 0 };
 		LY.D_Happen = new int[] { 10 };
-		LY.R_List = new GameObject[] { Resources.Load<GameObject>("EventDrama/R" + path.Substring(path.Length - 3, 1) + "_Dice") };
+		LY.R_List = new GameObject[] { Resources.Load<GameObject>("EventDrama/R" + ly + "_Dice") };
 		LY.R_Range = new int[] { 12, 20 };
 		LY.E_Series = new int[] { 0 };
-		bool guide = path.Substring(path.Length - 3, 1) == "0";
-		LY.E_Id = guide ? new int[0] : new int[] { 0 };
-		LY.E_Range = guide ? new int[0] : new int[] { 5, 7 };
+		LY.E_Id = ly == "0" ? new int[0] : new int[] { 0 };
+		LY.E_Range = ly == "0" ? new int[0] : new int[] { 5, 7 };
 		LY.I_List = new GameObject[] { Resources.Load<GameObject>("FieldIcon/Icon0") };
 		LY.I_Range = new int[] { 2, 3 };
 		LY.EncountPX = new float[] { 1, 0 };

@@ -71,11 +71,7 @@ public static class R_WorkScene
 		mg.MGL.Id = new MagicGoods[] { Goods("呪いの人形", 30, 4, 3), Goods("黒猫の瓶", 45, 5, 4), Goods("星の砂", 20, 3, 2) };
 		mg.WorkT = RoomText("WorkText", canvas);
 		mg.Goods = new int[] { -1, -1 };
-		RectTransform par = Rect("GoodsPanel", canvas);
-		mg.Scroll = par.gameObject.AddComponent<ScrollPanel>();
-		mg.Scroll.par = par;
-		mg.Scroll.rect = Rect("GoodsList", par);
-		OnDown(par.gameObject, mg.PanelDrag);
+		mg.Scroll = Scroll("GoodsPanel", "GoodsList", canvas, mg.PanelDrag);
 		mg.GinList = new RectTransform[mg.MGL.Id.Length];
 		for (int i = 0; i < mg.GinList.Length; i++)
 		{
@@ -114,11 +110,8 @@ public static class R_CookScene
 		for (int i = 0; i < 2; i++)
 		{
 			int n = i;
-			mg.ScrollPanel[i] = Obj("Scroll" + i, canvas).AddComponent<ScrollPanel>();
-			mg.ScrollPanel[i].par = (RectTransform)mg.ScrollPanel[i].transform;
-			mg.ScrollPanel[i].rect = Rect("List" + i, mg.ScrollPanel[i].par);
+			mg.ScrollPanel[i] = Scroll("Scroll" + i, "List" + i, canvas, () => mg.PanelDrag(n));
 			mg.ScrollPanel[i].rect.sizeDelta = new Vector2(100, 300);
-			OnDown(mg.ScrollPanel[i].gameObject, () => mg.PanelDrag(n));
 		}
 		mg.FinList = new RectTransform[4];
 		for (int i = 0; i < 4; i++)

@@ -58,6 +58,17 @@ public static class SceneParts
 		trigger.triggers.Add(entry);
 	}
 
+	// スクロールする一覧：枠（par）の中に中身（rect）、枠を押すとdown
+	public static ScrollPanel Scroll(string name, string list, Transform parent, Action down)
+	{
+		RectTransform par = Rect(name, parent);
+		ScrollPanel scroll = par.gameObject.AddComponent<ScrollPanel>();
+		scroll.par = par;
+		scroll.rect = Rect(list, par);
+		OnDown(par.gameObject, down);
+		return scroll;
+	}
+
 	// BGM２つとSEの音源（タグSoundCt）
 	public static SoundCtrl Sound()
 	{
