@@ -44,6 +44,14 @@ public class BattleTests
 		Assert.Equal(1, pl.P.DreamTime);
 		Assert.Contains("回復した！", play.Seen);
 		Assert.Equal(1, pl.P.E_Turn);
+
+		// a cost in percent (CostPara 10 + n) is that share of the parameter's value
+		play = Battle(1, (p, p2) => { p.HP = 4; p.Skill[0] = 0; });
+		pl = UnityEngine.GameObject.FindWithTag("Player").GetComponent<PlayerCtrl>();
+		pl.IL.SkillList[0].CostPara = 16;
+		pl.IL.SkillList[0].Cost = 50;
+		play.Run(Drag(100, 0)).Watch(4);
+		Assert.Equal(20, pl.P.DreamTime);
 	}
 
 	[Fact]

@@ -90,7 +90,10 @@ public class DreamEventTests
 	[Fact]
 	public void LeavingMidDramaResumesAtTheSavedState()
 	{
-		var play = Drama(4).Watch(5);
+		// the moon, shaken, settles back where it was placed
+		var play = Drama(4).Watch(3);
+		Assert.Equal(60, UnityEngine.GameObject.FindWithTag("GraphCt").GetComponent<GraphicCtrl>().Ly[0].anchoredPosition.y, 3);
+		play.Watch(2);
 		Assert.Equal(1, JsDataManager.LoadPlayer(0).EventTimeline);
 		play = new Play("Dream", after: play).Watch(3);
 		Assert.DoesNotContain("…道は続いている。", play.Seen);

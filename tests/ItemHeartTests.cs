@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -91,5 +92,29 @@ public class ItemHeartTests
 		play.Run(OpenMenu).Run("click Item4", "click Use", "wait 5");
 		Assert.Equal(0, pl.P.Emotion);
 		Assert.Contains("は我に返った。", play.Shown);
+	}
+
+	[Fact]
+	public void AnEmotionPastItsCapacityGrowsBigWhateverItsEffectsCount()
+	{
+		var play = Field((p, p2) => p.EmotionDmg = new[] { 2, 0, 0, 0 });
+		var small = GameObject.FindGameObjectsWithTag("EMa");
+		Assert.Equal(2, small.Length);
+		GameObject.FindWithTag("Player").GetComponent<PlayerCtrl>().EmoDamage(0, 3, false);
+		GameObject[] grown = { };
+		for (int i = 0; i < 20 && grown.Length == 0; i++)
+		{
+			play.Run("wait 0.1");
+			grown = GameObject.FindGameObjectsWithTag("EMa").Except(small).ToArray();
+		}
+		Assert.Equal(5, grown[0].transform.localScale.x);
+	}
+
+	[Fact]
+	public void TheFieldStartsWithAParameterLoweredBelowZero()
+	{
+		var play = Field((p, p2) => p.Flexibility = -1);
+		Assert.Contains("NewMG:1", play.Output);
+		Assert.Contains("Value6: 40", play.Shown);
 	}
 }

@@ -25,9 +25,11 @@ public class RealityDayTests
 			pr.WorkFlg = new[] { true, true, true }; p.SceneSub[0] = 1;
 		}).Run("wait 2");
 		Assert.Contains("Text0: 真夜中まで働いて 50 のＺＰを稼いだ。", play.Shown);
-		Assert.Contains("Text2: 黒猫の瓶が売り切れた。", play.Shown);
-		Assert.Contains("Text3: 呪いの人形が売り切れた。", play.Shown);
-		Assert.Matches("Text5: .+", play.Shown);
+		Assert.Contains("Text1: 黒猫の瓶が売り切れた。", play.Shown);
+		Assert.Contains("Text2: 呪いの人形が売り切れた。", play.Shown);
+		Assert.Contains("Text3: 交渉が少し上手くなった。", play.Shown);
+		Assert.Matches("Text4: .+", play.Shown);
+		Assert.Contains("Text5: 世界は呪いで満ちている。", play.Shown);
 		play.Run("tap", "wait 2");
 		Assert.Contains("Date1: 9/30  @Yume01", play.Shown);
 		play.Run("tap", "wait 0.5");
@@ -108,6 +110,7 @@ public class RealityDayTests
 			pr.ShopItem3[0] = true; pr.ShopItem3[1] = true;
 		}).Run("wait 1", "click Item0", "wait 1", "click Work");
 		Assert.Contains("WorkLabel: 売り物を選んで！", play.Shown);
+		Assert.Contains("Goods0: 呪いの人形", play.Shown);
 		play.Run("click Goods0", "click Goods1", "click Work", "wait 4");
 		var pr2 = JsDataManager.LoadPlayerR(0);
 		Assert.True(pr2.Money > 10);
@@ -126,8 +129,11 @@ public class RealityDayTests
 			pr.Motivation = 5; pr.Food[0] = 1; pr.ShopItem4[0] = true;
 		}).Run("wait 1", "click Cook");
 		Assert.Contains("CookText: まず食材を選ばないと。", play.Shown);
+		Assert.Contains("Food0: もやし", play.Shown);
 		play.Run("click Food0", "click Seasoning0", "click Cook", "wait 3");
 		Assert.Matches("CookText: 『.*』(ができた！|が完成した！|を作ってしまった...)", play.Shown);
+		// Moyashi with salt: a finished dish adds ((2 + r) / 2 + 1) * 1.5 (3 to 3.75), a burnt one -1, once
+		Assert.Equal(play.Shown.Contains("が完成した！") ? 8 : 4, JsDataManager.LoadPlayerR(0).Motivation);
 		play.Run("tap", "wait 0.5");
 		Assert.Matches("CookText: (微妙...|おいしい！|最高においしい！！)", play.Shown);
 		play.Run("wait 1");

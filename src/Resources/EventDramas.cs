@@ -64,6 +64,7 @@ public static class EventDramas
 				F_Image img = show.AddComponent<F_Image>();
 				img.img = Resources.Load<Sprite>("Event/Moon");
 				img.color = Color.white;
+				img.position = new Vector3(0, 60, 0);
 				img.scale = 1;
 				F_Sound sound = show.AddComponent<F_Sound>();
 				sound.source = Resources.Load<AudioClip>("Sound/SE/Bell");
@@ -148,8 +149,8 @@ public static class EventDramas
 		for (int i = 0; i < 9; i++)
 		{
 			int n = i;
-			panel.buttons[i] = SceneParts.Button("Pick" + i, go.transform, () => panel.Pick(n));
-			panel.texts[i] = panel.buttons[i].gameObject.AddComponent<Text>();
+			panel.buttons[i] = SceneParts.Button("Pick" + i, go.transform, () => panel.Pick(n), true);
+			panel.texts[i] = panel.buttons[i].GetComponent<Text>();
 		}
 		SceneParts.Button("PickCancel", go.transform, () => panel.Pick(9));
 		return go;

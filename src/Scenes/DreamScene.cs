@@ -167,8 +167,7 @@ public static class DreamScene
 	// 選べる一行（Chosen(種類*10+番号)）
 	static Text ItemLine(string name, Transform parent, ItemListCtrl I, int sl)
 	{
-		Button b = Button(name, parent, () => I.Chosen(sl));
-		return b.gameObject.AddComponent<Text>();
+		return Button(name, parent, () => I.Chosen(sl), true).GetComponent<Text>();
 	}
 
 	static Bar Bar(string name, Transform parent, float max)

@@ -76,8 +76,7 @@ public static class R_WorkScene
 		for (int i = 0; i < mg.GinList.Length; i++)
 		{
 			int n = i;
-			Button b = Button("Goods" + i, mg.Scroll.rect, () => mg.MagicGoodsChosen(n));
-			b.gameObject.AddComponent<Text>();
+			Button b = Button("Goods" + i, mg.Scroll.rect, () => mg.MagicGoodsChosen(n), true);
 			mg.GinList[i] = (RectTransform)b.transform;
 			mg.GinList[i].localScale = Vector3.zero;
 		}
@@ -117,8 +116,7 @@ public static class R_CookScene
 		for (int i = 0; i < 4; i++)
 		{
 			int n = i;
-			Button b = Button("Food" + i, mg.ScrollPanel[0].rect, () => mg.FoodChosen(n));
-			b.gameObject.AddComponent<Text>();
+			Button b = Button("Food" + i, mg.ScrollPanel[0].rect, () => mg.FoodChosen(n), true);
 			mg.FinList[i] = (RectTransform)b.transform;
 		}
 		string[] seasonings = { "塩", "醤油", "カレー粉" };
@@ -126,8 +124,8 @@ public static class R_CookScene
 		for (int i = 0; i < 3; i++)
 		{
 			int n = i;
-			Button b = Button("Seasoning" + i, mg.ScrollPanel[1].rect, () => mg.SeasoningChosen(n));
-			b.gameObject.AddComponent<Text>().text = seasonings[i];
+			Button b = Button("Seasoning" + i, mg.ScrollPanel[1].rect, () => mg.SeasoningChosen(n), true);
+			b.GetComponent<Text>().text = seasonings[i];
 			mg.SinList[i] = (RectTransform)b.transform;
 			mg.SinList[i].localScale = Vector3.zero;
 		}

@@ -39,10 +39,12 @@ public static class SceneParts
 		return Obj(name, parent).AddComponent<Image>();
 	}
 
-	public static Button Button(string name, Transform parent, Action call)
+	// グラフィックはImage、labelなら自身の文字（Text）
+	public static Button Button(string name, Transform parent, Action call, bool label = false)
 	{
 		GameObject go = Obj(name, parent);
-		go.AddComponent<Image>();
+		if (label) go.AddComponent<Text>();
+		else go.AddComponent<Image>();
 		Button b = go.AddComponent<Button>();
 		b.onClick.AddListener(() => call());
 		return b;

@@ -98,7 +98,7 @@ public class GraphicCtrl : MonoBehaviour {
 			yield return null;
 			t+= Time.deltaTime/time;
 		}
-		Ly[l].anchoredPosition= Vector3.zero;
+		Ly[l].anchoredPosition= pos[l];
 	}
 
 	public virtual IEnumerator ParaPara(int ly,Sprite[] imgs, Color[] colors, Vector3[] pos, float[] sca, float sec){

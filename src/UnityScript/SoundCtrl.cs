@@ -99,7 +99,7 @@ public class SoundCtrl : MonoBehaviour
 			case 0:
 			{
 				BGM[1 - target].Stop();
-				now = 1 - now;
+				now = target;
 				if (sus)
 				{
 					suspend = 1;

@@ -83,6 +83,13 @@ namespace UnityEngine
 				transform = rt;
 				return rt;
 			}
+			// one Graphic (Image, Text) an object, as in Unity
+			var graphic = GetComponent<UI.Graphic>();
+			if (graphic != null && typeof(UI.Graphic).IsAssignableFrom(type))
+			{
+				Debug.LogError("Can't add component '" + type.Name + "' to " + name + " because it conflicts with the existing '" + graphic.GetType().Name + "' derived component!");
+				return null;
+			}
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			Engine.SerializedDefaults(c);

@@ -28,6 +28,7 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) { return button == 0 && downNow; }
 		public static bool GetMouseButtonUp(int button) { return button == 0 && upNow; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		public static int touchCount { get { return held || upNow ? 1 : 0; } }
 		public static Touch[] touches
 		{

@@ -454,6 +454,8 @@ public class BattleMG : MonoBehaviour
                         guardDeath = UnityEngine.Random.value < deathline;
                         Debug.Log("death%" + deathline);
                     }
+                    else
+                        dmg = Mathf.Max(0, dmg - PL.E_Reduce);
                 }
                 else
                     dmg = Mathf.Max(0, dmg - PL.E_Reduce);

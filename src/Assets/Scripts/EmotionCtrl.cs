@@ -141,8 +141,8 @@ public class EmotionCtrl : MonoBehaviour
 								}
 								obj = (UnityEngine.GameObject)e;
 								UnityEngine.Object.Destroy(obj);
-								flow[i] = !(flow[i]);
 							}
+							flow[i] = !(flow[i]);
 						}
 						else
 						{

@@ -65,10 +65,11 @@ public class R_SkyMG : MonoBehaviour{
 		Vector3 lpos = Input.mousePosition;
 		while (Input.touchCount >= 1) {
 			yield return null;
+			if (Input.touchCount == 0) break;
 
 			if (Input.touches [0].phase == TouchPhase.Stationary) {
 				float dtime = 0;
-				while (Input.touches[0].phase == TouchPhase.Stationary) {
+				while (Input.touchCount >= 1 && Input.touches[0].phase == TouchPhase.Stationary) {
 					dtime += Time.deltaTime;
 					yield return null;
 					if (dtime>1) {

@@ -441,9 +441,9 @@ public class TitleMG : MonoBehaviour
     {
         var img=HN.GetComponent<Image>();
 
+        HNinputfield.text=Regex.Replace(HNinputfield.text,@"[^a-zA-Z0-9]", string.Empty);
         if(HNinputfield.text!=string.Empty)
         {
-            HNinputfield.text=Regex.Replace(HNinputfield.text,@"[^a-zA-Z0-9]", string.Empty);
             input=true;
             img.color=new Color(1,1,1,0.9f);
             img.fillCenter=true;

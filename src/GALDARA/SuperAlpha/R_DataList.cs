@@ -232,14 +232,14 @@ public class PClist : MonoBehaviour
     {
      var r = Random.Range(0,js.IL.armSize);
      var c = (js.IL.friendSize+js.IL.skillSize);
-     js.GetItem(Random.Range(c,c+r));
+     js.GetItem(c+r);
     }
    }else if(t == PCtype.skill)
    {
     for(w = 0;w < v;w++)
     {
      var r2 = Random.Range(0,js.IL.skillSize);
-     js.GetItem(Random.Range(js.IL.friendSize,js.IL.friendSize+r2));
+     js.GetItem(js.IL.friendSize+r2);
     }
    }else if(t == PCtype.DP)
    {

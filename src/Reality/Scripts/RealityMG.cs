@@ -286,15 +286,14 @@ public class RealityMG : MonoBehaviour {
 			ShopItem[] list = List.GetCategory(BagCat.magic,false);
 			
 			for(int i=0;i<2;i++){
-				if(PR.WorkFlg[i]){ line++; text[line].text = list[P.SceneSub[i]].Name+"が売り切れた。"; }
+				if(PR.WorkFlg[i]){ text[line++].text = list[P.SceneSub[i]].Name+"が売り切れた。"; }
 			}
 			
-			if(PR.WorkFlg[2]){ line++; text[line].text = "交渉が少し上手くなった。"; PR.BaseTalk+=0.2f; }
+			if(PR.WorkFlg[2]){ text[line++].text = "交渉が少し上手くなった。"; PR.BaseTalk+=0.2f; }
 			
 			
-			line++;
 			text[line].text = RandomOne.Str(Comment);
-			text[4].text = "世界は呪いで満ちている。";
+			text[5].text = "世界は呪いで満ちている。";
 
 			for(int i=0;i<PR.WorkFlg.Length;i++){
 				PR.WorkFlg[i]=false;

@@ -57,7 +57,7 @@ public class R_TableMG : MonoBehaviour {
         else SitDown();
     }
     public void Chosen(int i) {
-        if (tansan && i == 3) TansanCancel();
+        if (tansan && i == 3) { TansanCancel(); return; }
         if (i != choice) {
             StartCoroutine(Tex.Draw(Str1[i], 0.4f));
 

@@ -258,8 +258,8 @@ public class R_KauzouSubMG : MonoBehaviour
 				JsDataManager.SaveSceneR(this.PR);
 				JsDataManager.SetGlobalInfo(this.G);
 				this.Cimg[this.choice].color = new Color(1f, 0.9f, 0.3f, 1f);
-				this.Cimg[this.choice].color = Color.white;
 				yield return new WaitForSeconds(0.5f);
+				this.Cimg[this.choice].color = Color.white;
 				if (flag)
 				{
 					yield return new WaitForSeconds(4.5f);

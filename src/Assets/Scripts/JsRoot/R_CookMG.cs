@@ -147,8 +147,6 @@ public class R_CookMG : MonoBehaviour {
 
         }
 
-        PR.Motivation = (int)(PR.Motivation + motiv);
-
         if (shortFlg)
             PR.ShopItem4[Seasoning] = false;
 

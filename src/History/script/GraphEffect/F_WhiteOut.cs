@@ -13,9 +13,9 @@ public class F_WhiteOut : MonoBehaviour {
 	}
 
 	public void Effect(int val) {
-		RectTransform Wh = Instantiate(
+		RectTransform Wh = (Instantiate(
 			Resources.Load("UI/WhiteOut")
-			) as RectTransform;
+			) as GameObject).GetComponent<RectTransform>();
 		Wh.SetParent(GameObject.FindWithTag("EffectLayer").transform, false);
 		Wh.anchoredPosition = objPosition;
 		WhiteOut WO = Wh.GetComponent<WhiteOut>();

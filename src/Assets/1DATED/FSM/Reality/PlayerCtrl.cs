@@ -388,6 +388,7 @@ using System;
 				PR.Charm[P2.ShopLV] = true;
 
 				SystemMessage(new string[]{CM.Id[P2.ShopLV].Name + "を教えてもらった。"} , 1.5f , 4 , null);
+				Destroy(obj);
 				JsDataManager.SaveSceneR(PR);
 				break;
 			case Sc_para.Subjectivity:
@@ -693,8 +694,8 @@ using System;
 		int dir = 1;
 		if (UnityEngine.Random.value > 0.5f)
 			dir = -1;
-		StartCoroutine(Shaked( panelR , Mathf.Max( dmg / 3  , 25  ) , dir , -1,1,false , true));
-		StartCoroutine(Shaked(heartR , Mathf.Max( dmg / 2  , 40  ) , dir , -1,1,false , true));
+		StartCoroutine(Shaked( panelR , Mathf.Max( -dmg / 3  , 25  ) , dir , -1,1,false , true));
+		StartCoroutine(Shaked(heartR , Mathf.Max( -dmg / 2  , 40  ) , dir , -1,1,false , true));
 		ChangeValue1 (5, dmg , per , sent , true);
 
 		if(P.E_ReduceTurn > 0)
@@ -1086,7 +1087,7 @@ using System;
 		int	n = default(int);
 		int[]	ns = new int[]{0,3,2};
 
-		n = ns[ Ideorogy%3 ];
+		n = ns[ (Ideorogy%3 + 3)%3 ];
     }
 	//パラメータEnhance
 	public virtual void CheckEmotion(bool all)

@@ -592,7 +592,7 @@ public class ItemListCtrl : MonoBehaviour
 
 	private int PerCost(int para, int per)
 	{
-		int num = (int)PlayerCtrl.Para[para];
+		int num = PL.GetParameter0(PlayerCtrl.Para[para]);
 		return (int)(UnityBuiltins.parseFloat(num * per) / 100f);
 	}
 

@@ -32,7 +32,7 @@ public class AGuideMG : MonoBehaviour {
 
 	public virtual void Update()
 	{
-		if(Input.GetKey(KeyCode.A))
+		if(Input.GetKeyDown(KeyCode.A))
 			StartCoroutine(End());
 	}
 

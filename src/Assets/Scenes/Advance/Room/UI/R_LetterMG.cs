@@ -216,6 +216,7 @@ public class R_LetterSubMG:MonoBehaviour{
 		}
 	}
 	public virtual IEnumerator DataCopy2(int sl){
+		copying [1] = true;
 		ButtonOn (0, false);
 		ButtonOn (1, false);
 		G.RM -= 80;
