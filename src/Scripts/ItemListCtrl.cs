@@ -135,14 +135,14 @@ public class ItemListCtrl : MonoBehaviour
 		battle = PL.P2.MG == 3;
 		for (int i = 0; i < 2; i++)
 		{
-			int num = PL.P.Skill[i];
-			if (num != -1)
+			int skillId = PL.P.Skill[i];
+			if (skillId != -1)
 			{
-				Skills[i].text = List.GetSkillName(num);
+				Skills[i].text = List.GetSkillName(skillId);
 				if (!battle)
 				{
-					skill[i] = CostCheck(num);
-					skill[i] = FieldSkill[(int)List.SkillList[num].Effect] && skill[i];
+					skill[i] = CostCheck(skillId);
+					skill[i] = FieldSkill[(int)List.SkillList[skillId].Effect] && skill[i];
 				}
 				if (!skill[i])
 				{
@@ -161,11 +161,11 @@ public class ItemListCtrl : MonoBehaviour
 		}
 		for (int i = 0; i < 2; i++)
 		{
-			int num3 = PL.P.Arm[i];
-			arm[i] = num3 != -1;
+			int armId = PL.P.Arm[i];
+			arm[i] = armId != -1;
 			if (arm[i])
 			{
-				Arms[i].text = List.GetArmName(num3);
+				Arms[i].text = List.GetArmName(armId);
 				Arms[i].color = Color.white;
 			}
 			else
@@ -192,10 +192,10 @@ public class ItemListCtrl : MonoBehaviour
 		}
 		for (int i = 0; i < length; i++)
 		{
-			GameObject val = objs[i];
+			GameObject obj = objs[i];
 			bool hidden = i > PL.P2.CapaBelongings + 1 && i <= 11;
-			val.SetActive(!hidden && i != 12);
-			for (int num4 = 0; num4 < 3; num4++)
+			obj.SetActive(!hidden && i != 12);
+			for (int j = 0; j < 3; j++)
 			{
 				if (Random.value < 0.3f)
 				{
@@ -211,16 +211,15 @@ public class ItemListCtrl : MonoBehaviour
 		{
 			return;
 		}
-		int num = sl / 10;
+		int category = sl / 10;
 		order = sl % 10;
 		Text t = null;
-		Debug.Log(num);
-		if (present != -1 && num != 0)
+		Debug.Log(category);
+		if (present != -1 && category != 0)
 		{
 			return;
 		}
-		int num2 = num;
-		if (num2 == 3)
+		if (category == 3)
 		{
 			if (!arm[order])
 			{
@@ -228,7 +227,7 @@ public class ItemListCtrl : MonoBehaviour
 			}
 			t = Arms[order];
 		}
-		else if (num2 == 2)
+		else if (category == 2)
 		{
 			if (PL.P.Skill[order] == -1)
 			{
@@ -236,11 +235,11 @@ public class ItemListCtrl : MonoBehaviour
 			}
 			t = Skills[order];
 		}
-		else if (num2 == 0)
+		else if (category == 0)
 		{
 			t = Items[order];
 		}
-		else if (num2 == 1)
+		else if (category == 1)
 		{
 			t = Letters[order];
 		}
@@ -249,141 +248,139 @@ public class ItemListCtrl : MonoBehaviour
 			BottleInput.SetActive(false);
 		}
 		choiNum = sl;
-		type = num;
+		type = category;
 		SelectRect(t);
-		for (int num3 = 0; num3 < itemCaption.Length; num3++)
+		for (int i = 0; i < itemCaption.Length; i++)
 		{
-			itemCaption[num3].text = string.Empty;
+			itemCaption[i].text = string.Empty;
 		}
 		string text = null;
-		int num4 = type;
-		if (num4 == 0)
+		if (type == 0)
 		{
-			int num6 = PL.P.Belongings[order];
-			int num7 = (int)List.Id[num6].EffectType;
-			int val = List.Id[num6].EffectVal;
-			int num5 = 1;
-			text = EffectTextT[num7];
-			int num8 = num7;
-			if (num8 == 0 || num8 == 7)
+			int itemId = PL.P.Belongings[order];
+			int effectType = (int)List.Id[itemId].EffectType;
+			int effectVal = List.Id[itemId].EffectVal;
+			int captionLine = 1;
+			text = EffectTextT[effectType];
+			if (effectType == 0 || effectType == 7)
 			{
-				text = text + val.ToString();
+				text = text + effectVal.ToString();
 			}
-			else if (num8 == 1)
+			else if (effectType == 1)
 			{
-				int[] array = PL.ConvertBy6(val);
-				text = text + (EmoT[array[0]] + " x" + array[1]);
+				int[] emo = PL.ConvertBy6(effectVal);
+				text = text + (EmoT[emo[0]] + " x" + emo[1]);
 				itemCaption[1].text = "HP小回復";
-				num5 = 2;
+				captionLine = 2;
 			}
-			else if (num8 == 3 || num8 == 4)
+			else if (effectType == 3 || effectType == 4)
 			{
-				text = text + List.Id[num6].EffectVal;
+				text = text + List.Id[itemId].EffectVal;
 			}
-			else if (num8 == 6)
+			else if (effectType == 6)
 			{
-				string[] array2 = SkillChosen(List.GetSkillId(num6));
-				text = text + array2[0];
-				itemCaption[1].text = array2[1];
-				num5 = 2;
+				string[] skillText = SkillChosen(List.GetSkillId(itemId));
+				text = text + skillText[0];
+				itemCaption[1].text = skillText[1];
+				captionLine = 2;
 			}
-			else if (num8 == 8)
+			else if (effectType == 8)
 			{
-				int[] array3 = PL.ConvertBy6(val);
-				string text2 = PL.ParaName[array3[0]];
-				if (array3[0] == 4)
+				int[] para = PL.ConvertBy6(effectVal);
+				string paraName = PL.ParaName[para[0]];
+				if (para[0] == 4)
 				{
-					text2 = "？ x";
+					paraName = "？ x";
 				}
-				if (array3[0] == 5)
+				if (para[0] == 5)
 				{
-					text2 = "全 x";
+					paraName = "全 x";
 				}
-				text = text2 + array3[1].ToString() + text;
+				text = paraName + para[1].ToString() + text;
 			}
-			else if (num8 == 10)
+			else if (effectType == 10)
 			{
-				text = text + val.ToString();
+				text = text + effectVal.ToString();
 			}
 			itemCaption[0].text = text;
-			DrawCaption(num5, num6);
+			DrawCaption(captionLine, itemId);
 			ButtonOn(true);
 		}
-		else if (num4 == 1)
+		else if (type == 1)
 		{
 			Debug.Log("Bottle.");
 			itemCaption[0].text = "何かメッセージを";
 			itemCaption[1].text = "書き残してみよう...";
 			BottleInput.SetActive(true);
 		}
-		else if (num4 == 2)
+		else if (type == 2)
 		{
-			int num9 = PL.P.Skill[order];
-			string[] array4 = SkillChosen(num9);
-			for (int num10 = 0; num10 < 2; num10++)
+			int skillId = PL.P.Skill[order];
+			string[] skillText = SkillChosen(skillId);
+			for (int i = 0; i < 2; i++)
 			{
-				itemCaption[num10].text = array4[num10];
+				itemCaption[i].text = skillText[i];
 			}
-			DrawCaption(2, List.GetSkillItemId(num9));
-			bool flag = skill[order];
+			DrawCaption(2, List.GetSkillItemId(skillId));
+			bool usable = skill[order];
 			if (battle)
 			{
-				flag = false;
+				usable = false;
 			}
-			ButtonOn(flag);
+			ButtonOn(usable);
 		}
-		else if (num4 == 3)
+		else if (type == 3)
 		{
-			int num11 = PL.P.Arm[order];
-			Arm val2 = List.ArmList[num11];
-			itemCaption[0].text = EffectTextT[order + 3] + List.Id[List.GetArmItemId(num11)].EffectVal;
+			int armId = PL.P.Arm[order];
+			Arm armData = List.ArmList[armId];
+			itemCaption[0].text = EffectTextT[order + 3] + List.Id[List.GetArmItemId(armId)].EffectVal;
 			text = "追加効果: なし";
-			if (val2.ExtraPara != -1)
+			if (armData.ExtraPara != -1)
 			{
-				text = PL.ParaName[val2.ExtraPara] + " +" + val2.ExtraVal;
+				text = PL.ParaName[armData.ExtraPara] + " +" + armData.ExtraVal;
 			}
 			itemCaption[1].text = text;
-			DrawCaption(2, List.GetArmItemId(num11));
+			DrawCaption(2, List.GetArmItemId(armId));
 			ButtonOn(true);
 		}
 	}
 
 	public virtual string[] SkillChosen(int skillId)
 	{
-		Skill val = List.SkillList[skillId];
-		string[] array = new string[2];
-		Sk_P effect = val.Effect;
+		Skill skill = List.SkillList[skillId];
+		string[] texts = new string[2];
+		Sk_P effect = skill.Effect;
 		if (effect == Sk_P.emo_heal)
 		{
-			array[0] = EmoT[val.Val_int] + "を" + val.Val_flo + "回復";
+			texts[0] = EmoT[skill.Val_int] + "を" + skill.Val_flo + "回復";
 		}
 		else if (effect == Sk_P.heal)
 		{
-			array[0] = PL.ParaName[val.Val_int] + "の" + UnityBuiltins.parseInt(val.Val_flo * 100) + "%HP回復";
+			texts[0] = PL.ParaName[skill.Val_int] + "の" + UnityBuiltins.parseInt(skill.Val_flo * 100) + "%HP回復";
 		}
 		else if (effect == Sk_P.attack)
 		{
-			array[0] = PL.ParaName[val.Val_int] + "で攻撃";
+			texts[0] = PL.ParaName[skill.Val_int] + "で攻撃";
 		}
 		else if (effect == Sk_P.guard)
 		{
-			array[0] = val.Val_flo + "x" + val.Val_int + "回 ダメージ減";
+			texts[0] = skill.Val_flo + "x" + skill.Val_int + "回 ダメージ減";
 		}
-		int num = val.CostPara;
+		int costPara = skill.CostPara;
 		string text = string.Empty;
-		if (num >= 10)
+		if (costPara >= 10)
 		{
 			text = "%";
-			num %= 10;
+			costPara %= 10;
 		}
-		array[1] = PL.ParaName[num] + val.Cost + text + "を消費";
-		return array;
+		texts[1] = PL.ParaName[costPara] + skill.Cost + text + "を消費";
+		return texts;
 	}
 
 	public virtual void SelectRect(Text T)
 	{
-		RectTransform component = T.GetComponent<RectTransform>();
-		selR.SetParent(component, false);
+		RectTransform rect = T.GetComponent<RectTransform>();
+		selR.SetParent(rect, false);
 		selR.gameObject.SetActive(true);
 	}
 
@@ -409,69 +406,69 @@ public class ItemListCtrl : MonoBehaviour
 
 	public virtual void DrawCaption(int i, int id)
 	{
-		string[] array = List.Id[id].Caption;
-		int num = array.Length + i;
-		if (num > 8)
+		string[] caption = List.Id[id].Caption;
+		int end = caption.Length + i;
+		if (end > 8)
 		{
-			num = 8;
+			end = 8;
 		}
-		for (int num2 = i; num2 < num; num2++)
+		for (int line = i; line < end; line++)
 		{
-			itemCaption[num2].text = array[num2 - i];
+			itemCaption[line].text = caption[line - i];
 		}
 	}
 
 	public virtual void ItemEffect(int it)
 	{
-		int num = (int)List.Id[it].EffectType;
-		int num2 = List.Id[it].EffectVal;
-		switch (num)
+		int effectType = (int)List.Id[it].EffectType;
+		int effectVal = List.Id[it].EffectVal;
+		switch (effectType)
 		{
 		case 0:
-			PL.Heal(num2, false);
+			PL.Heal(effectVal, false);
 			break;
 		case 1:
-			PL.ConvertPara(num2, true, false, false);
+			PL.ConvertPara(effectVal, true, false, false);
 			PL.SystemMessage(new string[1] { "感情が少し収まった" }, 1f, 4, null);
 			PL.Heal(3, false);
 			break;
 		case 3:
 		case 4:
 		{
-			int num3 = it - List.friendSize - List.skillSize;
-			PL.SetArm(num - 3, num3, false);
-			PL.SystemMessage(new string[1] { PL.Pname + "は" + List.GetArmName(num3) + "を装備した。" }, 1.2f, 4, null);
+			int armId = it - List.friendSize - List.skillSize;
+			PL.SetArm(effectType - 3, armId, false);
+			PL.SystemMessage(new string[1] { PL.Pname + "は" + List.GetArmName(armId) + "を装備した。" }, 1.2f, 4, null);
 			break;
 		}
 		case 5:
 			PL.SystemMessage(new string[1] { "なんと ぬいぐるみが動き出した！" }, 1f, 4, null);
-			PL.GetFriend(num2);
+			PL.GetFriend(effectVal);
 			break;
 		case 6:
 		{
 			int id = it - List.friendSize;
-			CHOobj val = SkillPNset(true);
-			SENobj val2 = new SENobj();
-			val2.NoChoice(1, false, 0);
+			CHOobj cho = SkillPNset(true);
+			SENobj sen = new SENobj();
+			sen.NoChoice(1, false, 0);
 			PL.SEN.SkillNameSet(id);
-			val2.tex = new string[1] { "左右どっちにセットしよう・・" };
-			val2.sec = new float[1];
-			val2.choice = true;
-			PL.SEN.Stack(val2);
-			StartCoroutine_Auto(PL.SEN.StackCho(val));
+			sen.tex = new string[1] { "左右どっちにセットしよう・・" };
+			sen.sec = new float[1];
+			sen.choice = true;
+			PL.SEN.Stack(sen);
+			StartCoroutine_Auto(PL.SEN.StackCho(cho));
 			break;
 		}
 		case 7:
-			PL.ChangeValue1(4, num2, false, true, true);
+			PL.ChangeValue1(4, effectVal, false, true, true);
 			break;
 		case 8:
-			PL.ConvertPara(num2, false, false, true);
+			PL.ConvertPara(effectVal, false, false, true);
 			break;
 		case 9:
 			PL.SystemMessage(new string[1] { "使い途が思い浮かばなくて持て余した。" }, 1.4f, 4, null);
 			break;
 		case 10:
-			PL.ChangeValue1(7, num2, false, true, true);
+			PL.ChangeValue1(7, effectVal, false, true, true);
 			break;
 		}
 	}
@@ -496,26 +493,26 @@ public class ItemListCtrl : MonoBehaviour
 			break;
 		case Sk_P.attack:
 			BattleMG battleMG = GameObject.FindWithTag("MG").GetComponent<BattleMG>();
-			float num = (Random.value + UnityBuiltins.parseFloat(AddParameter(Val_int))) * Val_flo + UnityBuiltins.parseFloat(PL.P.Confidence) / 3;
-			num *= Random.Range(0.9f, 1.15f);
-			PL.SystemMessage(new string[1] { battleMG.Ename + "に " + UnityBuiltins.parseInt(num) + " のダメージを与えた！" }, 1f, 0, null);
+			float damage = (Random.value + UnityBuiltins.parseFloat(AddParameter(Val_int))) * Val_flo + UnityBuiltins.parseFloat(PL.P.Confidence) / 3;
+			damage *= Random.Range(0.9f, 1.15f);
+			PL.SystemMessage(new string[1] { battleMG.Ename + "に " + UnityBuiltins.parseInt(damage) + " のダメージを与えた！" }, 1f, 0, null);
 			yield return new WaitForSeconds(0.4f);
-			battleMG.E_Damage(num);
+			battleMG.E_Damage(damage);
 			break;
 		case Sk_P.guard:
 			PL.P.E_Reduce = (int)Val_flo;
 			PL.P.E_ReduceTurn = Val_int;
 			break;
 		}
-		int num2 = ski.CostPara;
-		bool flag = num2 >= 10;
-		int num3 = ski.Cost;
-		if (flag)
+		int costPara = ski.CostPara;
+		bool percent = costPara >= 10;
+		int cost = ski.Cost;
+		if (percent)
 		{
-			num2 %= 10;
-			num3 = PerCost(num2, num3);
+			costPara %= 10;
+			cost = PerCost(costPara, cost);
 		}
-		PL.ChangeValue1(num2, -num3, false, true, true);
+		PL.ChangeValue1(costPara, -cost, false, true, true);
 		while (!PL.SEN.isEnd)
 		{
 			yield return null;
@@ -525,75 +522,75 @@ public class ItemListCtrl : MonoBehaviour
 
 	public virtual CHOobj SkillPNset(bool setSkill)
 	{
-		CHOobj val = new CHOobj();
-		val.PNactive = new bool[2] { true, true };
-		val.PNstr = new string[2];
+		CHOobj cho = new CHOobj();
+		cho.PNactive = new bool[2] { true, true };
+		cho.PNstr = new string[2];
 		for (int i = 0; i < 2; i++)
 		{
-			int num = PL.P.Skill[i];
-			val.PNstr[i] = string.Empty;
+			int skillId = PL.P.Skill[i];
+			cho.PNstr[i] = string.Empty;
 			if (!setSkill)
 			{
-				val.updown = new bool[2] { true, true };
-				val.PNactive[i] = false;
-				if (num != -1)
+				cho.updown = new bool[2] { true, true };
+				cho.PNactive[i] = false;
+				if (skillId != -1)
 				{
-					val.PNstr[i] = List.GetSkillName(num);
-					bool flag = CostCheck(num);
-					if (flag)
+					cho.PNstr[i] = List.GetSkillName(skillId);
+					bool usable = CostCheck(skillId);
+					if (usable)
 					{
-						flag = PL.P.SkillCooling[i] == 0;
+						usable = PL.P.SkillCooling[i] == 0;
 					}
-					val.PNactive[i] = flag;
+					cho.PNactive[i] = usable;
 				}
 			}
 			else
 			{
-				val.PNstr[i] = "ない";
-				val.updown = new bool[2];
-				if (num != -1)
+				cho.PNstr[i] = "ない";
+				cho.updown = new bool[2];
+				if (skillId != -1)
 				{
-					val.PNstr[i] = List.GetSkillName(num);
+					cho.PNstr[i] = List.GetSkillName(skillId);
 				}
 			}
 		}
-		val.PNsec = new float[2] { 0.5f, 0.5f };
-		return val;
+		cho.PNsec = new float[2] { 0.5f, 0.5f };
+		return cho;
 	}
 
 	public virtual bool CostCheck(int sk)
 	{
-		Skill val = List.SkillList[sk];
-		int num = val.CostPara;
-		int num2 = 0;
-		int num3 = val.Cost;
-		bool flag = false;
-		if (num >= 10)
+		Skill skill = List.SkillList[sk];
+		int costPara = skill.CostPara;
+		int current = 0;
+		int cost = skill.Cost;
+		bool percent = false;
+		if (costPara >= 10)
 		{
-			flag = true;
-			num %= 10;
+			percent = true;
+			costPara %= 10;
 		}
-		Debug.Log(num);
-		num2 = PL.GetParameter0(PlayerCtrl.Para[num]);
-		if (flag)
+		Debug.Log(costPara);
+		current = PL.GetParameter0(PlayerCtrl.Para[costPara]);
+		if (percent)
 		{
-			num3 = PerCost(num, num3);
-			if (num3 < val.PerCostBottom)
+			cost = PerCost(costPara, cost);
+			if (cost < skill.PerCostBottom)
 			{
 				return false;
 			}
 		}
 		else
 		{
-			num2 = PL.GetParameter0(PlayerCtrl.Para[num]);
+			current = PL.GetParameter0(PlayerCtrl.Para[costPara]);
 		}
-		return num2 > num3;
+		return current > cost;
 	}
 
 	private int PerCost(int para, int per)
 	{
-		int num = PL.GetParameter0(PlayerCtrl.Para[para]);
-		return (int)(UnityBuiltins.parseFloat(num * per) / 100f);
+		int current = PL.GetParameter0(PlayerCtrl.Para[para]);
+		return (int)(UnityBuiltins.parseFloat(current * per) / 100f);
 	}
 
 	public virtual void Throw()
@@ -607,32 +604,31 @@ public class ItemListCtrl : MonoBehaviour
 		Debug.Log("Throw");
 		string msg = null;
 		AudioClip se = null;
-		int num = type;
-		if (num == 0)
+		if (type == 0)
 		{
-			int num2 = PL.P.Belongings[order];
+			int itemId = PL.P.Belongings[order];
 			msg = "それは捨てられない。";
-			if (num2 != 0)
+			if (itemId != 0)
 			{
-				msg = List.Id[num2].Name + " を捨てた。";
+				msg = List.Id[itemId].Name + " を捨てた。";
 				se = SE;
 			}
 			PL.LoseItem(order);
 		}
-		else if (num == 1)
+		else if (type == 1)
 		{
 			Debug.Log("Letter");
 		}
-		else if (num == 2)
+		else if (type == 2)
 		{
-			int num3 = PL.P.Skill[order];
-			msg = List.GetSkillName(num3) + " を忘れた。";
+			int skillId = PL.P.Skill[order];
+			msg = List.GetSkillName(skillId) + " を忘れた。";
 			PL.LoseSkill(order);
 		}
-		else if (num == 3)
+		else if (type == 3)
 		{
-			int num4 = PL.P.Arm[order];
-			msg = List.GetArmName(num4) + "を捨てた。";
+			int armId = PL.P.Arm[order];
+			msg = List.GetArmName(armId) + "を捨てた。";
 			se = SE;
 			PL.SetArm(order, -1, false);
 		}
@@ -652,8 +648,7 @@ public class ItemListCtrl : MonoBehaviour
 		int item;
 		StartCoroutine_Auto(Close());
 		yield return new WaitForSeconds(0.8f);
-		int num = type;
-		switch (num)
+		switch (type)
 		{
 		case 0:
 			item = PL.P.Belongings[order];
@@ -689,9 +684,9 @@ public class ItemListCtrl : MonoBehaviour
 	public virtual void SetThought()
 	{
 		thought.text = RandomOne.Str(List.SortText);
-		int num = Random.Range(-88, 88);
+		int angle = Random.Range(-88, 88);
 		Vector3 eulerAngles = thought.GetComponent<RectTransform>().eulerAngles;
-		eulerAngles.z = num;
+		eulerAngles.z = angle;
 		thought.GetComponent<RectTransform>().eulerAngles = eulerAngles;
 	}
 
