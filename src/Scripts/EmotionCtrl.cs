@@ -148,7 +148,7 @@ public class EmotionCtrl : MonoBehaviour
 						{
 							if(((System.Array)objs).Length > PL.P.EmotionDmg[i])
 							{
-								UnityEngine.Object.Destroy((UnityEngine.Object)objs[0]);
+								UnityEngine.Object.Destroy(objs[0]);
 								continue;
 							}
 						}
@@ -312,12 +312,12 @@ public class EmotionCtrl : MonoBehaviour
 	public virtual System.Collections.IEnumerator Recall2( int i, bool[] skip)
 	{
 		float t = 0;
-		if(!((bool)skip[0]))
+		if(!skip[0])
 		{
 			yield return StartCoroutine(FIO.Tex(Recall[i],true,(UnityEngine.Random.value/2) + (0.5f)));
 			yield return new WaitForSeconds(UnityEngine.Random.value + (1));
 		}
-		if(!((bool)skip[1]))
+		if(!skip[1])
 		{
 			yield return StartCoroutine(FIO.Tex(Recall[i],false,(UnityEngine.Random.value/2) + (0.5f)));
 			recall[i] = false;

@@ -82,13 +82,13 @@ public class FieldMG : MonoBehaviour
 
 	public virtual void DestroyMG()
 	{
-		UnityEngine.Object.Destroy((UnityEngine.Object)((Component)IMG).gameObject, 0.3f);
-		UnityEngine.Object.Destroy((UnityEngine.Object)((Component)Ani).gameObject, 0.3f);
-		if ((bool)Scope)
+		UnityEngine.Object.Destroy(IMG.gameObject, 0.3f);
+		UnityEngine.Object.Destroy(Ani.gameObject, 0.3f);
+		if (Scope)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)((Component)Scope).gameObject);
+			UnityEngine.Object.Destroy(Scope.gameObject);
 		}
-		UnityEngine.Object.Destroy((UnityEngine.Object)((Component)this).gameObject, 1.2f);
+		UnityEngine.Object.Destroy(gameObject, 1.2f);
 	}
 
 	public virtual IEnumerator SlaveStart(PlayerCtrl js)
@@ -115,10 +115,10 @@ public class FieldMG : MonoBehaviour
 		GameObject obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("FieldBackGround/FieldIMG" + LY.BackGroundId)) as GameObject;
 		IMG = obj.GetComponent<FieldImg>();
 		Gra.BaseColor(IMG.baseColor);
-		if (!(bool)Ani)
+		if (!Ani)
 		{
 			obj = GameObject.Find("WayAnime");
-			if (!(bool)obj)
+			if (!obj)
 			{
 				obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("UI/WayAnime")) as GameObject;
 			}
@@ -306,79 +306,79 @@ public class FieldMG : MonoBehaviour
 
 	public virtual bool CheckEvent()
 	{
-		int num = PL.Depth;
-		for (int num2 = 0; num2 < eventPoint.Count; num2 += 2)
+		int depth = PL.Depth;
+		for (int i = 0; i < eventPoint.Count; i += 2)
 		{
-			if (num != eventPoint[num2])
+			if (depth != eventPoint[i])
 			{
 				continue;
 			}
-			bool flag = true;
-			int num3 = LY.D_Id[eventPoint[num2 + 1]];
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("EventDrama/D", ly), "_"), num3)));
-			E_Condition component = gameObject.GetComponent<E_Condition>();
-			if ((bool)component)
+			bool pass = true;
+			int dramaId = LY.D_Id[eventPoint[i + 1]];
+			GameObject drama = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("EventDrama/D", ly), "_"), dramaId)));
+			E_Condition condition = drama.GetComponent<E_Condition>();
+			if (condition)
 			{
 				UnityEngine.Debug.Log("Drama has Condition!!");
-				flag = component.Condition(0);
+				pass = condition.Condition(0);
 			}
-			if (flag)
+			if (pass)
 			{
-				PL2.DramaId = LY.D_Id[eventPoint[num2 + 1]];
+				PL2.DramaId = LY.D_Id[eventPoint[i + 1]];
 				return true;
 			}
-			UnityEngine.Object.Destroy((UnityEngine.Object)gameObject);
+			UnityEngine.Object.Destroy(drama);
 		}
-		float num4 = UnityBuiltins.parseFloat(PL.SceneSub[0]);
-		float num5 = LY.RandomPX[0] + num4 * LY.RandomPX[1];
-		float num6 = LY.IconPX[0] + num4 * LY.IconPX[1];
-		float num7 = LY.EncountPX[0] + num4 * LY.EncountPX[1];
+		float steps = UnityBuiltins.parseFloat(PL.SceneSub[0]);
+		float randomP = LY.RandomPX[0] + steps * LY.RandomPX[1];
+		float iconP = LY.IconPX[0] + steps * LY.IconPX[1];
+		float encountP = LY.EncountPX[0] + steps * LY.EncountPX[1];
 		int index = 0;
-		if (UnityEngine.Random.value < num5 && randomB.Length > 0)
+		if (UnityEngine.Random.value < randomP && randomB.Length > 0)
 		{
 			UnityEngine.Debug.Log("Rnd");
 			random.Clear();
-			int num8 = 0;
-			while (num8 < randomB.Length)
+			int i = 0;
+			while (i < randomB.Length)
 			{
-				if (num >= randomB[num8] && num <= randomH[num8])
+				if (depth >= randomB[i] && depth <= randomH[i])
 				{
-					random.Add(num8);
+					random.Add(i);
 				}
-				num8++;
+				i++;
 			}
 			if (random.Count != 0)
 			{
 				UnityEngine.Debug.Log("Rnd:true");
 				index = UnityEngine.Random.Range(0, random.Count);
-				GameObject gameObject2 = LY.R_List[random[index]];
-				E_Condition component2 = gameObject2.GetComponent<E_Condition>();
-				bool flag2 = true;
-				if ((bool)component2)
+				GameObject randomDrama = LY.R_List[random[index]];
+				E_Condition condition = randomDrama.GetComponent<E_Condition>();
+				bool pass = true;
+				if (condition)
 				{
 					UnityEngine.Debug.Log("Drama has Condition!!");
-					flag2 = component2.Condition(0);
+					pass = condition.Condition(0);
 				}
-				if (flag2)
+				if (pass)
 				{
 					PL2.DramaId = 70;
-					PL2.DramaName = gameObject2.name;
+					PL2.DramaName = randomDrama.name;
 					return true;
 				}
 			}
 		}
-		if (UnityEngine.Random.value < num7 && encounterB.Length > 0)
+		if (UnityEngine.Random.value < encountP && encounterB.Length > 0)
 		{
 			UnityEngine.Debug.Log("Enc");
 			random.Clear();
-			int num9 = 0;
-			while (num9 < encounterB.Length)
+			int i = 0;
+			while (i < encounterB.Length)
 			{
-				if (num >= encounterB[num9] && num <= encounterH[num9])
+				if (depth >= encounterB[i] && depth <= encounterH[i])
 				{
-					random.Add(num9);
+					random.Add(i);
 				}
-				num9++;
+				i++;
 			}
 			if (random.Count != 0)
 			{
@@ -389,42 +389,42 @@ public class FieldMG : MonoBehaviour
 				return true;
 			}
 		}
-		if (UnityEngine.Random.value < num6 && iconB.Length > 0)
+		if (UnityEngine.Random.value < iconP && iconB.Length > 0)
 		{
 			UnityEngine.Debug.LogWarning("Icon");
 			random.Clear();
-			int num10 = 0;
-			while (num10 < iconB.Length)
+			int i = 0;
+			while (i < iconB.Length)
 			{
-				if (num >= iconB[num10] && num <= iconH[num10])
+				if (depth >= iconB[i] && depth <= iconH[i])
 				{
-					random.Add(num10);
+					random.Add(i);
 				}
-				num10++;
+				i++;
 			}
 			if (random.Count != 0)
 			{
 				index = UnityEngine.Random.Range(0, random.Count);
 				ICON = (GameObject)UnityEngine.Object.Instantiate(LY.I_List[random[index]]);
-				Icon component3 = ICON.GetComponent<Icon>();
-				if (component3.type == 1)
+				Icon icon = ICON.GetComponent<Icon>();
+				if (icon.type == 1)
 				{
 					UnityEngine.Debug.LogWarning(RuntimeServices.op_Addition("ICON:", random[index]));
-					if (P.CheckFriend(component3.val))
+					if (P.CheckFriend(icon.val))
 					{
-						UnityEngine.Object.Destroy((UnityEngine.Object)ICON);
+						UnityEngine.Object.Destroy(ICON);
 					}
 					else
 					{
 						UnityEngine.Debug.LogWarning("Icon:true");
-						component3.Run();
+						icon.Run();
 						PL.SceneSub[0] = 0;
 					}
 				}
 				else
 				{
 					UnityEngine.Debug.LogWarning("Icon:true");
-					component3.Run();
+					icon.Run();
 					PL.SceneSub[0] = 0;
 				}
 			}
@@ -447,18 +447,18 @@ public class FieldMG : MonoBehaviour
 
 	public virtual void ImgDraw()
 	{
-		Vector3 zero = Vector3.zero;
-		float num = 0f;
-		Color white = Color.white;
-		float num2 = UnityBuiltins.parseFloat(PL.Depth) / 256f;
-		int num3 = 0;
-		while (num3 < IMG.color.Length)
+		Vector3 pos = Vector3.zero;
+		float scale = 0f;
+		Color color = Color.white;
+		float depth = UnityBuiltins.parseFloat(PL.Depth) / 256f;
+		int i = 0;
+		while (i < IMG.color.Length)
 		{
-			zero = Vector3.Lerp(IMG.posB[num3], IMG.posH[num3], num2);
-			num = Mathf.Lerp(IMG.scaleB[num3], IMG.scaleH[num3], num2);
-			white = IMG.color[num3].Evaluate(num2);
-			Gra.Set(IMG.img[num3], white, num3, zero, num);
-			num3++;
+			pos = Vector3.Lerp(IMG.posB[i], IMG.posH[i], depth);
+			scale = Mathf.Lerp(IMG.scaleB[i], IMG.scaleH[i], depth);
+			color = IMG.color[i].Evaluate(depth);
+			Gra.Set(IMG.img[i], color, i, pos, scale);
+			i++;
 		}
 	}
 
@@ -476,9 +476,9 @@ public class FieldMG : MonoBehaviour
 			Ani.SetTrigger("Back");
 			Sou.SEplay(SE[1], 1f);
 		}
-		if ((bool)ICON)
+		if (ICON)
 		{
-			UnityEngine.Object.Destroy((UnityEngine.Object)ICON);
+			UnityEngine.Object.Destroy(ICON);
 		}
 		yield return StartCoroutine_Auto(Gra.Way(ahe, walkTime));
 		if (isDead)
@@ -546,7 +546,7 @@ public class FieldMG : MonoBehaviour
 		{
 			P.GetFriendItem(val);
 		}
-		UnityEngine.Object.Destroy((UnityEngine.Object)ICON);
+		UnityEngine.Object.Destroy(ICON);
 	}
 
 	public virtual void Main()
