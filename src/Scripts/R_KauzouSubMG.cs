@@ -111,16 +111,16 @@ public class R_KauzouSubMG : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		this.handle.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("こんにちは！\n", hN), "さん");
 		int day = this.PR.Day;
-		int num = 0;
+		int level = 0;
 		if (day > 35)
 		{
-			num++;
+			level++;
 		}
 		if (day > 89)
 		{
-			num++;
+			level++;
 		}
-		this.comment[0].text = this.List.Comment[num];
+		this.comment[0].text = this.List.Comment[level];
 		this.comment[1].text = this.List.Comment[3];
 	}
 
@@ -335,29 +335,28 @@ public class R_KauzouSubMG : MonoBehaviour
 		}
 		else
 		{
-			ShopItem[] array = null;
-			int num = this.shopCategory;
-			if (num == 4)
+			ShopItem[] items = null;
+			if (this.shopCategory == 4)
 			{
-				array = this.List.GetCategory(BagCat.seasoning, true);
+				items = this.List.GetCategory(BagCat.seasoning, true);
 			}
-			else if (num == 0 || num == 1 || num == 2)
+			else if (this.shopCategory == 0 || this.shopCategory == 1 || this.shopCategory == 2)
 			{
-				array = this.List.GetCategory((BagCat)this.shopCategory, true);
+				items = this.List.GetCategory((BagCat)this.shopCategory, true);
 			}
-			else if (num == 3)
+			else if (this.shopCategory == 3)
 			{
-				array = (ShopItem[])RuntimeServices.AddArrays(typeof(ShopItem), (ShopItem[])RuntimeServices.AddArrays(typeof(ShopItem), this.List.GetCategory(BagCat.magic, true), this.List.GetCategory(BagCat.nuigurumi, true)), this.List.GetCategory(BagCat.furniture, true));
+				items = (ShopItem[])RuntimeServices.AddArrays(typeof(ShopItem), (ShopItem[])RuntimeServices.AddArrays(typeof(ShopItem), this.List.GetCategory(BagCat.magic, true), this.List.GetCategory(BagCat.nuigurumi, true)), this.List.GetCategory(BagCat.furniture, true));
 			}
-			int num2 = array.Length;
-			int num3 = 0;
+			int count = items.Length;
+			int index = 0;
 			for (int i = 0; i < 6; i++)
 			{
 				this.Cimg[i].color = Color.white;
-				num3 = i + this.page * 6;
-				if (num3 < num2)
+				index = i + this.page * 6;
+				if (index < count)
 				{
-					this.item[i] = array[num3];
+					this.item[i] = items[index];
 					this.Iimg[i].sprite = this.item[i].Img;
 					this.Iimg[i].SetNativeSize();
 					this.Iname[i].text = this.item[i].Name;
@@ -372,28 +371,28 @@ public class R_KauzouSubMG : MonoBehaviour
 				}
 			}
 			this.pageScroll[0].SetActive(this.page != 0);
-			this.pageScroll[1].SetActive(num2 - 1 > num3);
+			this.pageScroll[1].SetActive(count - 1 > index);
 		}
 	}
 
 	public void RandomSet(bool up)
 	{
-		int num = 0;
-		int num2 = 6;
+		int start = 0;
+		int end = 6;
 		if (!up)
 		{
-			num = 6;
-			num2 = 10;
+			start = 6;
+			end = 10;
 		}
-		ShopItem[] array = null;
-		for (int i = num; i < num2; i++)
+		ShopItem[] items = null;
+		for (int i = start; i < end; i++)
 		{
 			this.Cimg[i].color = Color.white;
-			int num3 = UnityEngine.Random.Range(1, 5);
-			array = this.List.GetCategory((BagCat)num3, true);
-			int num4 = UnityEngine.Random.Range(0, array.Length);
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("IL:", i), "=>"), num3), "_"), num4));
-			this.item[i] = array[num4];
+			int category = UnityEngine.Random.Range(1, 5);
+			items = this.List.GetCategory((BagCat)category, true);
+			int index = UnityEngine.Random.Range(0, items.Length);
+			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("IL:", i), "=>"), category), "_"), index));
+			this.item[i] = items[index];
 			this.Iimg[i].sprite = this.item[i].Img;
 			this.Iimg[i].SetNativeSize();
 			this.Iname[i].text = this.item[i].Name;
