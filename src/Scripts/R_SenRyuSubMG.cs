@@ -28,20 +28,19 @@ public class R_SenRyuSubMG : MonoBehaviour
 	
 	public virtual void Start()
 	{
-		R_TableMG r_TableMG = ((R_TableMG)GameObject.FindWithTag("MG").GetComponent(typeof(R_TableMG)));
+		R_TableMG r_TableMG = GameObject.FindWithTag("MG").GetComponent<R_TableMG>();
 		this.P = r_TableMG.P;
 		this.PR = r_TableMG.PR;
 		this.G = r_TableMG.G;
 		this.day = this.PR.Day;
-		bool flag = this.PR.Motivation < 1;
-		if (flag)
+		if (this.PR.Motivation < 1)
 		{
 			this.ButtonOn(0, false);
-			this.StartCoroutine(this.SubT.Draw("ダメだ、やる気しない", (float)0.4));
+			this.StartCoroutine(this.SubT.Draw("ダメだ、やる気しない", 0.4f));
 		}
 		else
 		{
-			this.StartCoroutine(this.SubT.Draw(RandomOne.Str(this.Str0), (float)0.4));
+			this.StartCoroutine(this.SubT.Draw(RandomOne.Str(this.Str0), 0.4f));
 		}
 		this.rest = new bool[9];
 		this.Ids = new int[9];
@@ -58,31 +57,28 @@ public class R_SenRyuSubMG : MonoBehaviour
 	
 	public virtual IEnumerator BackSub()
 	{
-		for (int i = 0; i < ((Array)this.Hanshi).Length; i++)
+		for (int i = 0; i < this.Hanshi.Length; i++)
 		{
 			UnityEngine.Object.Destroy(this.Hanshi[i].gameObject);
 		}
-		this.StartCoroutine(this.SubT.Draw("うーん、やめとこうか", (float)0.3));
-		yield return (object)new WaitForSeconds((float)0.5);
-		this.StartCoroutine(((R_TableMG)GameObject.FindWithTag("MG").GetComponent(typeof(R_TableMG))).SubCancel());
-		UnityEngine.Object.Destroy(this.gameObject, (float)0.45);
+		this.StartCoroutine(this.SubT.Draw("うーん、やめとこうか", 0.3f));
+		yield return new WaitForSeconds(0.5f);
+		this.StartCoroutine(GameObject.FindWithTag("MG").GetComponent<R_TableMG>().SubCancel());
+		UnityEngine.Object.Destroy(this.gameObject, 0.45f);
 	}
 	
 	public virtual void Chosen(int i)
 	{
-		bool flag = this.phase != Senryu.written;
-		if (!flag)
+		if (this.phase == Senryu.written)
 		{
 			this.StartCoroutine(this.Hanshi[i].Chosen(true));
-			bool flag2 = this.choice == i;
-			if (flag2)
+			if (this.choice == i)
 			{
 				this.Fix();
 			}
 			else
 			{
-				bool flag3 = this.choice != -1;
-				if (flag3)
+				if (this.choice != -1)
 				{
 					this.StartCoroutine(this.Hanshi[this.choice].Chosen(false));
 				}
@@ -93,24 +89,20 @@ public class R_SenRyuSubMG : MonoBehaviour
 	
 	public virtual void LineChosen(int i)
 	{
-		ref bool reference = ref this.rest[i];
-		reference = !this.rest[i];
+		this.rest[i] = !this.rest[i];
 		if (this.rest[i])
 		{
-			int a = 1;
 			Color color = this.Hanshi[this.choice].tex[i % 3].color;
-			color.a = (float)a;
+			color.a = 1f;
 			this.Hanshi[this.choice].tex[i % 3].color = color;
 		}
 		else
 		{
-			int a2 = 0;
 			Color color2 = this.Hanshi[this.choice].tex[i % 3].color;
-			color2.a = (float)a2;
+			color2.a = 0f;
 			this.Hanshi[this.choice].tex[i % 3].color = color2;
 		}
-		bool flag = this.rest[this.choice * 3] && this.rest[this.choice * 3 + 1] && this.rest[this.choice * 3 + 2];
-		if (flag)
+		if (this.rest[this.choice * 3] && this.rest[this.choice * 3 + 1] && this.rest[this.choice * 3 + 2])
 		{
 			this.But[0].text = "完成";
 		}
@@ -127,16 +119,15 @@ public class R_SenRyuSubMG : MonoBehaviour
 	
 	public virtual IEnumerator WriteSub()
 	{
-		Senryu enum0 = this.phase;
-		if (enum0 != Senryu.none)
+		if (this.phase != Senryu.none)
 		{
-			if (enum0 != Senryu.written)
+			if (this.phase != Senryu.written)
 			{
-				if (enum0 == Senryu.fix)
+				if (this.phase == Senryu.fix)
 				{
 					this.StartCoroutine(this.Rewrite());
 				}
-				else if (enum0 == Senryu.made)
+				else if (this.phase == Senryu.made)
 				{
 					this.StartCoroutine(this.Upload());
 					yield break;
@@ -183,30 +174,25 @@ public class R_SenRyuSubMG : MonoBehaviour
 		{
 			if (!this.rest[j])
 			{
-				int num = UnityEngine.Random.Range(0, this.list.Count);
-				this.Ids[j] = this.list[num];
+				this.Ids[j] = this.list[UnityEngine.Random.Range(0, this.list.Count)];
 			}
 			j++;
 		}
 		i = 0;
 		while (i < 3)
 		{
-			bool flag = i != hns && hns != -1;
-			if (!flag)
+			if (i == hns || hns == -1)
 			{
-				string[] array = new string[3];
-				bool[] array2 = new bool[3];
+				string[] words = new string[3];
+				bool[] kept = new bool[3];
 				j = 0;
-				while (j < array.Length)
+				while (j < words.Length)
 				{
-					array[j] = AllKeep.Word[this.Ids[j + i * 3]];
-					ref bool reference = ref array2[j];
-					reference = this.rest[i * 3 + j];
+					words[j] = AllKeep.Word[this.Ids[j + i * 3]];
+					kept[j] = this.rest[i * 3 + j];
 					j++;
 				}
-				int num2;
-				i = (num2 = i) + 1;
-				yield return this.StartCoroutine(this.Hanshi[num2].DrawSenRyu(array, array2));
+				yield return this.StartCoroutine(this.Hanshi[i++].DrawSenRyu(words, kept));
 			}
 			else
 			{
@@ -214,14 +200,13 @@ public class R_SenRyuSubMG : MonoBehaviour
 			}
 		}
 		this.P.SceneSub[2] = 1;
-		bool flag2 = this.list.Count < 4;
-		if (flag2)
+		if (this.list.Count < 4)
 		{
-			this.StartCoroutine(this.SubT.Draw("これはヒドイ", (float)0.3));
+			this.StartCoroutine(this.SubT.Draw("これはヒドイ", 0.3f));
 		}
 		else
 		{
-			this.StartCoroutine(this.SubT.Draw("どれにしようかな？", (float)0.6));
+			this.StartCoroutine(this.SubT.Draw("どれにしようかな？", 0.6f));
 		}
 		j = 0;
 		while (j < 9)
@@ -241,15 +226,14 @@ public class R_SenRyuSubMG : MonoBehaviour
 	{
 		for (int i = 0; i < 3; i++)
 		{
-			bool flag = i == this.choice;
-			if (!flag)
+			if (i != this.choice)
 			{
 				this.StartCoroutine(this.Hanshi[i].Erase());
 			}
 		}
 		this.phase = Senryu.fix;
 		this.Hanshi[this.choice].LineInteractable(true);
-		this.StartCoroutine(this.SubT.Draw("どの語句を直そう？", (float)0.3));
+		this.StartCoroutine(this.SubT.Draw("どの語句を直そう？", 0.3f));
 		this.ButtonOn(0, true);
 	}
 	
@@ -258,7 +242,7 @@ public class R_SenRyuSubMG : MonoBehaviour
 		this.phase = Senryu.made;
 		this.Hanshi[this.choice].LineInteractable(false);
 		yield return this.StartCoroutine(this.Writing(this.choice));
-		this.StartCoroutine(this.SubT.Draw("座右の銘にしようか。", (float)0.4));
+		this.StartCoroutine(this.SubT.Draw("座右の銘にしようか。", 0.4f));
 		this.But[0].text = "OK!";
 		this.But[1].text = "お蔵入り";
 	}
@@ -272,66 +256,63 @@ public class R_SenRyuSubMG : MonoBehaviour
 			this.ButtonOn(i, false);
 			i++;
 		}
-		int[] array = new int[3];
+		int[] motto = new int[3];
 		i = 0;
-		while (i < array.Length)
+		while (i < motto.Length)
 		{
-			array[i] = this.Ids[i + this.choice * 3];
+			motto[i] = this.Ids[i + this.choice * 3];
 			i++;
 		}
-		this.PR.Motto = array;
+		this.PR.Motto = motto;
 		bool paraUp = false;
 		string paraStr = null;
-		bool flag = UnityEngine.Random.value >= (float)0.2;
-		if (flag)
+		if (UnityEngine.Random.value >= 0.2f)
 		{
-			bool flag2 = UnityEngine.Random.value >= (float)0.4;
-			if (!flag2)
+			if (UnityEngine.Random.value < 0.4f)
 			{
 				paraUp = true;
-				this.PR.BaseCour = this.PR.BaseCour + (float)0.5;
+				this.PR.BaseCour = this.PR.BaseCour + 0.5f;
 				paraStr = "..少し勇気が湧いた！";
 			}
 		}
 		else
 		{
 			paraUp = true;
-			this.PR.BaseConf = this.PR.BaseConf + (float)0.5;
+			this.PR.BaseConf = this.PR.BaseConf + 0.5f;
 			paraStr = "..少し自信がついた！";
 		}
 		JsDataManager.SaveSceneR(this.PR);
 		i = 0;
-		while (i < ((Array)this.Hanshi).Length)
+		while (i < this.Hanshi.Length)
 		{
-			bool flag3 = i != this.choice;
-			if (flag3)
+			if (i != this.choice)
 			{
-				UnityEngine.Object.Destroy(this.Hanshi[i].gameObject, (float)0.4);
+				UnityEngine.Object.Destroy(this.Hanshi[i].gameObject, 0.4f);
 			}
 			i++;
 		}
 		this.StartCoroutine(this.Hanshi[this.choice].Stamp(this.PR.Day, this.PR.HandleName));
-		yield return (object)new WaitForSeconds((float)1);
-		this.StartCoroutine(this.SubT.Draw(paraStr, (float)0.3));
+		yield return new WaitForSeconds(1f);
+		this.StartCoroutine(this.SubT.Draw(paraStr, 0.3f));
 		while (!Input.GetMouseButtonDown(0))
 		{
 			yield return null;
 		}
-		this.StartCoroutine(((R_TableMG)GameObject.FindWithTag("MG").GetComponent(typeof(R_TableMG))).SubCancel());
+		this.StartCoroutine(GameObject.FindWithTag("MG").GetComponent<R_TableMG>().SubCancel());
 		UnityEngine.Object.Destroy(this.Hanshi[this.choice].gameObject);
-		UnityEngine.Object.Destroy(this.gameObject, (float)0.45);
+		UnityEngine.Object.Destroy(this.gameObject, 0.45f);
 	}
 	
 	public virtual void ButtonOn(int i, bool on)
 	{
-		((Selectable)((Button)((Component)this.But[i].transform.parent).GetComponent(typeof(Button)))).interactable = on;
+		this.But[i].transform.parent.GetComponent<Button>().interactable = on;
 		if (on)
 		{
 			this.But[i].color = Color.white;
 		}
 		else
 		{
-			this.But[i].color = new Color((float)0.2, (float)0.2, (float)0.2, (float)0);
+			this.But[i].color = new Color(0.2f, 0.2f, 0.2f, 0f);
 		}
 	}
 	

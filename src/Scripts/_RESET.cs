@@ -69,8 +69,8 @@ public class _RESET : MonoBehaviour
 
 	public virtual void PostBBS()
 	{
-		float[] array = new float[3];
-		string[] array2 = new string[]
+		float[] rate = new float[3];
+		string[] label = new string[]
 		{
 			"Rnd",
 			"Enc",
@@ -78,33 +78,32 @@ public class _RESET : MonoBehaviour
 		};
 		for (int i = 0; i < 3; i++)
 		{
-			array[i] = UnityBuiltins.parseFloat(input[i].text);
-			calc[i].text = array2[i];
+			rate[i] = UnityBuiltins.parseFloat(input[i].text);
+			calc[i].text = label[i];
 		}
 		for (int i = 0; i < 3; i++)
 		{
 			for (int j = 0; j < 16; j++)
 			{
 				string text = " ";
-				int num = 0;
-				num = i;
-				switch (num)
+				int percent = i;
+				switch (i)
 				{
 					case 0:
-						num = (int)(array[i] * (float)j * (float)j - (float)j);
+						percent = (int)(rate[i] * j * j - j);
 						break;
 					case 1:
-						num = (int)(array[i] * Mathf.Pow((float)(j - 2), 2f) + 5f);
+						percent = (int)(rate[i] * Mathf.Pow(j - 2, 2f) + 5f);
 						break;
 					case 2:
-						num = (int)(array[i] + (float)j);
+						percent = (int)(rate[i] + j);
 						break;
 				}
-				if (num < 10)
+				if (percent < 10)
 				{
 					text = "  ";
 				}
-				calc[i].text = calc[i].text + Convert.ToString(text + Convert.ToString(num)) + "%";
+				calc[i].text = calc[i].text + text + percent + "%";
 			}
 		}
 	}
