@@ -1,7 +1,6 @@
 #pragma warning disable 219, 109
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityEngine.UI;
 public class EnameCtrl : MonoBehaviour
 {
@@ -20,7 +19,7 @@ public class EnameCtrl : MonoBehaviour
 	public Enemy E;
 	public virtual void Init( int ly)
 	{
-		GameObject a = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("DataList/EnemyList",ly))) as UnityEngine.GameObject;
+		GameObject a = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("DataList/EnemyList" + ly)) as UnityEngine.GameObject;
 		a.transform.SetParent(this.transform,false);
 		List = a.GetComponent<EnemyList>();
 	}
@@ -66,7 +65,7 @@ public class EnameCtrl : MonoBehaviour
 			Tex.color = (UnityEngine.Color)new Vector4(0.5f,0.5f,0.5f,1f);
 			int a = E.Moya;
 			nam = List.MoyaNameT[a];
-			img = Resources.Load<Sprite>(Boo.Lang.Runtime.RuntimeServices.op_Addition("EnemyMoya/Moya",a));
+			img = Resources.Load<Sprite>("EnemyMoya/Moya" + a);
 			GrCt.Set(img,Color.white,1,Vector3.zero,6f);
 			Tex.text = nam;
 		}
@@ -78,7 +77,7 @@ public class EnameCtrl : MonoBehaviour
 		nam = E.Name;
 		if(!(imgLoad))
 		{
-			img = Resources.Load<Sprite>(Boo.Lang.Runtime.RuntimeServices.op_Addition("Enemy/",E.Img));
+			img = Resources.Load<Sprite>("Enemy/" + E.Img);
 			GrCt.Set(img,Color.white,1,Vector3.zero,1f);
 			imgLoad = true;
 		}

@@ -1,4 +1,3 @@
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections;
 using UnityScript.Lang;
@@ -315,7 +314,7 @@ public class FieldMG : MonoBehaviour
 			}
 			bool pass = true;
 			int dramaId = LY.D_Id[eventPoint[i + 1]];
-			GameObject drama = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("EventDrama/D", ly), "_"), dramaId)));
+			GameObject drama = (GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("EventDrama/D" + ly + "_" + dramaId));
 			E_Condition condition = drama.GetComponent<E_Condition>();
 			if (condition)
 			{
@@ -409,7 +408,7 @@ public class FieldMG : MonoBehaviour
 				Icon icon = ICON.GetComponent<Icon>();
 				if (icon.type == 1)
 				{
-					UnityEngine.Debug.LogWarning(RuntimeServices.op_Addition("ICON:", random[index]));
+					UnityEngine.Debug.LogWarning("ICON:" + random[index]);
 					if (P.CheckFriend(icon.val))
 					{
 						UnityEngine.Object.Destroy(ICON);

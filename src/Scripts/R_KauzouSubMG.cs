@@ -54,7 +54,7 @@ public class R_KauzouSubMG : MonoBehaviour
 		this.js2cs = (GameObject.Find("JS2CS") as GameObject).GetComponent("Text") as Text;
 		Debug.Log("RKauzouSubMG JS2CS");
 		r_TableMG.RMT.Init(this);
-		this.List = (this.OBJ.GetComponent("ShopItemList") as ShopItemList);
+		this.List = this.OBJ.GetComponent<ShopItemList>();
 		this.List.InitId();
 		this.P = r_TableMG.P;
 		this.PR = r_TableMG.PR;
@@ -76,7 +76,7 @@ public class R_KauzouSubMG : MonoBehaviour
 			t2 += Time.deltaTime;
 			if (t2 > 0.3f)
 			{
-				this.handle.text = RuntimeServices.op_Addition(this.handle.text, ".");
+				this.handle.text = this.handle.text + ".";
 				t2 = 0f;
 			}
 			yield return null;
@@ -93,7 +93,7 @@ public class R_KauzouSubMG : MonoBehaviour
 			t2 += Time.deltaTime;
 			if (t2 > 0.3f)
 			{
-				this.handle.text = RuntimeServices.op_Addition(this.handle.text, ".");
+				this.handle.text = this.handle.text + ".";
 				t2 = 0f;
 			}
 			yield return null;
@@ -109,7 +109,7 @@ public class R_KauzouSubMG : MonoBehaviour
 		this.ItemSet();
 		this.RandomSet(false);
 		yield return new WaitForSeconds(0.5f);
-		this.handle.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("こんにちは！\n", hN), "さん");
+		this.handle.text = "こんにちは！\n" + hN + "さん";
 		int day = this.PR.Day;
 		int level = 0;
 		if (day > 35)
@@ -143,12 +143,12 @@ public class R_KauzouSubMG : MonoBehaviour
 				this.Cimg[this.choice].color = Color.white;
 			}
 			this.buyable = true;
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Chosen:", i), ":"), shopItem.Name));
+			Debug.Log("Chosen:" + i + ":" + shopItem.Name);
 			Color white = Color.white;
 			Money priceType = shopItem.PriceType;
 			if (priceType == Money.JPY)
 			{
-				Debug.Log(RuntimeServices.op_Addition("RKauzouSubMG ChosenSub ", shopItem.Id));
+				Debug.Log("RKauzouSubMG ChosenSub " + shopItem.Id);
 			}
 			else
 			{
@@ -173,7 +173,7 @@ public class R_KauzouSubMG : MonoBehaviour
 				if (category == BagCat.card)
 				{
 					this.buyable = !this.PR.ShopItem2[this.List.PCT[shopItem.Id]];
-					Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("PCcheck:", this.buyable), "("), shopItem.Id), ")"));
+					Debug.Log("PCcheck:" + this.buyable + "(" + shopItem.Id + ")");
 				}
 				else
 				{
@@ -274,7 +274,7 @@ public class R_KauzouSubMG : MonoBehaviour
 
 	public void Bought()
 	{
-		(GameObject.FindWithTag("TextLayer") as GameObject).GetComponent<MoneyCtrl>().Draw();
+		GameObject.FindWithTag("TextLayer").GetComponent<MoneyCtrl>().Draw();
 	}
 
 	public void Back()
@@ -284,7 +284,7 @@ public class R_KauzouSubMG : MonoBehaviour
 			return;
 		}
 		this.action = true;
-		this.StartCoroutine((GameObject.FindWithTag("MG") as GameObject).GetComponent<R_TableMG>().SubCancel());
+		this.StartCoroutine(GameObject.FindWithTag("MG").GetComponent<R_TableMG>().SubCancel());
 		UnityEngine.Object.Destroy(this.panel);
 		UnityEngine.Object.Destroy(this.OBJ);
 		UnityEngine.Object.Destroy(this.gameObject, 0.45f);
@@ -360,7 +360,7 @@ public class R_KauzouSubMG : MonoBehaviour
 					this.Iimg[i].sprite = this.item[i].Img;
 					this.Iimg[i].SetNativeSize();
 					this.Iname[i].text = this.item[i].Name;
-					this.Iprice[i].text = RuntimeServices.op_Addition(this.item[i].Price, this.List.PriceTypeT[(int)this.item[i].PriceType]);
+					this.Iprice[i].text = this.item[i].Price + this.List.PriceTypeT[(int)this.item[i].PriceType];
 					this.Iprice[i].color = this.priceColor[(int)this.item[i].PriceType];
 					this.Icaption[i].text = this.item[i].Caption;
 					this.Card[i].SetActive(true);
@@ -391,12 +391,12 @@ public class R_KauzouSubMG : MonoBehaviour
 			int category = UnityEngine.Random.Range(1, 5);
 			items = this.List.GetCategory((BagCat)category, true);
 			int index = UnityEngine.Random.Range(0, items.Length);
-			Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("IL:", i), "=>"), category), "_"), index));
+			Debug.Log("IL:" + i + "=>" + category + "_" + index);
 			this.item[i] = items[index];
 			this.Iimg[i].sprite = this.item[i].Img;
 			this.Iimg[i].SetNativeSize();
 			this.Iname[i].text = this.item[i].Name;
-			this.Iprice[i].text = RuntimeServices.op_Addition(this.item[i].Price.ToString(), this.List.PriceTypeT[(int)this.item[i].PriceType]);
+			this.Iprice[i].text = this.item[i].Price.ToString() + this.List.PriceTypeT[(int)this.item[i].PriceType];
 			this.Iprice[i].color = this.priceColor[(int)this.item[i].PriceType];
 			if (up)
 			{

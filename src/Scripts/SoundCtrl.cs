@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityScript.Lang;
 
@@ -68,7 +67,7 @@ public class SoundCtrl : MonoBehaviour
 		}
 		if (BGM[target].clip != null)
 		{
-			UnityEngine.Debug.Log(RuntimeServices.op_Addition("now:", BGM[target].clip.name));
+			UnityEngine.Debug.Log("now:" + BGM[target].clip.name);
 		}
 		BGM[target].clip = clip;
 		BGM[target].loop = loop;
@@ -183,11 +182,11 @@ public class SoundCtrl : MonoBehaviour
 
 	public virtual AudioClip GetBGM(int i)
 	{
-		UnityEngine.Debug.Log(RuntimeServices.op_Addition("GetBGM:", i));
+		UnityEngine.Debug.Log("GetBGM:" + i);
 		AudioClip ac = null;
 		if (Name[i] != string.Empty)
 		{
-			ac = Resources.Load<AudioClip>(RuntimeServices.op_Addition("Sound/BGM/", Name[i]));
+			ac = Resources.Load<AudioClip>("Sound/BGM/" + Name[i]);
 		}
 		else
 		{

@@ -1,6 +1,5 @@
 using System;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -21,7 +20,7 @@ public class _RESET : MonoBehaviour
 		G = JsDataManager.LoadGlobalInfo();
 		G2 = JsDataManager.LoadGlobalR();
 		var a = "a";
-		var c = RuntimeServices.op_Addition(a, string.Empty);
+		var c = a + string.Empty;
 		UnityEngine.Debug.Log(c);
 	}
 
@@ -40,7 +39,7 @@ public class _RESET : MonoBehaviour
 			P[i] = JsDataManager.NewPlayer(i);
 			P2[i] = JsDataManager.NewPlayerSub(i);
 			PR[i] = JsDataManager.NewPlayerR(i);
-			UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Player", i) , " Reset!!"));
+			UnityEngine.Debug.Log("Player" + i + " Reset!!");
 		}
 	}
 
