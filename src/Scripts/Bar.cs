@@ -43,8 +43,8 @@ public class Bar : MonoBehaviour
 
 	public virtual void Pinch( int pi)
 	{
-		rest.color = ((UnityEngine.Color)col[pi]);
-		max.color = ((UnityEngine.Color)col[(pi) + (3)]);
+		rest.color = col[pi];
+		max.color = col[pi + 3];
 	}
 
 	public virtual int ChangeColor( float re, float ma)
@@ -74,12 +74,9 @@ public class Bar : MonoBehaviour
 	{
 		float a = re / ma;
 		float b = 0.5f + (a / 2);
-		UnityEngine.Color c;
-		c = rest.color;
-		float d;
-		c.a = d = b;
-		UnityEngine.Color e;
-		rest.color = e = c;
+		UnityEngine.Color c = rest.color;
+		c.a = b;
+		rest.color = c;
 	}
 
 	public virtual void Main()

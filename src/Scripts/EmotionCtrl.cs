@@ -26,10 +26,9 @@ public class EmotionCtrl : MonoBehaviour
 	GameObject[] emowall = null;
 	public virtual void Start()
 	{
-		EmotionCtrl b = (EmotionCtrl)this;
 		homePos = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width / 2,0));
 		emowall = GameObject.FindGameObjectsWithTag("EmoWall");
-		StartCoroutine_Auto(b.Run());
+		StartCoroutine_Auto(Run());
 	}
 
 	public virtual System.Collections.IEnumerator Aset( bool on)
@@ -65,14 +64,9 @@ public class EmotionCtrl : MonoBehaviour
 			while((!(t >= 1)) && (!a))
 			{
 				t += Time.deltaTime / 0.14f;
-				float g;
-				float b = g = Mathf.Lerp(z,u,t);
-				Vector3 i;
-				Vector3 c = i = tra.eulerAngles;
-				float j;
-				c.z = j = b;
-				Vector3 l;
-				tra.eulerAngles = l = c;
+				Vector3 angles = tra.eulerAngles;
+				angles.z = Mathf.Lerp(z,u,t);
+				tra.eulerAngles = angles;
 				yield return null;
 			}
 		}
@@ -93,7 +87,7 @@ public class EmotionCtrl : MonoBehaviour
 		while(true)
 		{
 			yield return new WaitForSeconds(0.8f);
-			if(!((UnityEngine.Component)panelR).gameObject.activeSelf)
+			if(!panelR.gameObject.activeSelf)
 			{
 			}
 			else
@@ -103,26 +97,25 @@ public class EmotionCtrl : MonoBehaviour
 				{
 					if((EmoDmg[i] <= PL.P.CapaEmotion[i]) || (!flow[i]))
 					{
-						int b = i;
-						if(b == 0)
+						if(i == 0)
 						{
 							objs = GameObject.FindGameObjectsWithTag("EMa");
 						}
 						else
 						{
-							if(b == 1)
+							if(i == 1)
 							{
 								objs = GameObject.FindGameObjectsWithTag("EMs");
 							}
 							else
 							{
-								if(b == 2)
+								if(i == 2)
 								{
 									objs = GameObject.FindGameObjectsWithTag("EMe");
 								}
 								else
 								{
-									if(b == 3)
+									if(i == 3)
 									{
 										objs = GameObject.FindGameObjectsWithTag("EMf");
 									}
@@ -146,35 +139,34 @@ public class EmotionCtrl : MonoBehaviour
 						}
 						else
 						{
-							if(((System.Array)objs).Length > PL.P.EmotionDmg[i])
+							if(objs.Length > PL.P.EmotionDmg[i])
 							{
 								UnityEngine.Object.Destroy(objs[0]);
 								continue;
 							}
 						}
-						if(((System.Array)objs).Length < PL.P.EmotionDmg[i])
+						if(objs.Length < PL.P.EmotionDmg[i])
 						{
-							int c = i;
-							if(c == 0)
+							if(i == 0)
 							{
 								obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Effect/Anger")) as UnityEngine.GameObject;
 								Debug.Log("Anger!!");
 							}
 							else
 							{
-								if(c == 1)
+								if(i == 1)
 								{
 									obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Effect/Sad")) as UnityEngine.GameObject;
 								}
 								else
 								{
-									if(c == 2)
+									if(i == 2)
 									{
 										obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Effect/Empty")) as UnityEngine.GameObject;
 									}
 									else
 									{
-										if(c == 3)
+										if(i == 3)
 										{
 											obj = UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Effect/Fear")) as UnityEngine.GameObject;
 										}
@@ -209,40 +201,36 @@ public class EmotionCtrl : MonoBehaviour
 			if(((!recall[0] && !recall[1]) && !recall[2]))
 			{
 				Debug.Log("Recall");
-				int[] b = SEN.keepWord;
-				if(b != null)
+				int[] keepWord = SEN.keepWord;
+				if(keepWord != null)
 				{
-					if(((System.Array)b).Length != 0)
+					if(keepWord.Length != 0)
 					{
 						Debug.Log("KeepWord:true");
-						int c = SEN.keepPara;
-						PL.EmoResult(c);
-						int d = PL.P2.KeepWordTemp[99];
-						for(int e = 0; e < ((System.Array)recall).Length; e++)
+						PL.EmoResult(SEN.keepPara);
+						int next = PL.P2.KeepWordTemp[99];
+						for(int k = 0; k < recall.Length; k++)
 						{
-							if(e < ((System.Array)b).Length)
+							if(k < keepWord.Length)
 							{
-								if(b[e] == 0)
+								if(keepWord[k] == 0)
 								{
 									continue;
 								}
-								Recall[e].color = (UnityEngine.Color)recallColor[0];
-								Recall[e].text = AllKeep.Word[b[e]];
-								int[] p = PL.P2.KeepWordTemp;
-								int g;
-								d = (g = d) + 1;
-								p[g] = b[e];
-								if(d == 99)
+								Recall[k].color = recallColor[0];
+								Recall[k].text = AllKeep.Word[keepWord[k]];
+								PL.P2.KeepWordTemp[next++] = keepWord[k];
+								if(next == 99)
 								{
-									d = 0;
+									next = 0;
 								}
 							}
 							else
 							{
-								Recall[e].text = string.Empty;
+								Recall[k].text = string.Empty;
 							}
 						}
-						PL.P2.KeepWordTemp[99] = d;
+						PL.P2.KeepWordTemp[99] = next;
 						JsDataManager.SaveSceneSub(PL.P2);
 						StartCoroutine_Auto(Recall1());
 					}
@@ -252,37 +240,36 @@ public class EmotionCtrl : MonoBehaviour
 				else
 				{
 					Debug.Log("KeepWord:false");
-					GameObject[] i = null;
-					GameObject j = null;
-					for(int l = 0; l < 4; l++)
+					GameObject[] effects = null;
+					GameObject effect = null;
+					for(int k = 0; k < 4; k++)
 					{
-						int m = l;
-						if(m == 0)
+						if(k == 0)
 						{
-							i = GameObject.FindGameObjectsWithTag("EMa");
+							effects = GameObject.FindGameObjectsWithTag("EMa");
 						}
 						else
 						{
-							if(m == 1)
+							if(k == 1)
 							{
-								i = GameObject.FindGameObjectsWithTag("EMs");
+								effects = GameObject.FindGameObjectsWithTag("EMs");
 							}
 							else
 							{
-								if(m == 2)
+								if(k == 2)
 								{
-									i = GameObject.FindGameObjectsWithTag("EMe");
+									effects = GameObject.FindGameObjectsWithTag("EMe");
 								}
 								else
 								{
-									if(m == 3)
+									if(k == 3)
 									{
-										i = GameObject.FindGameObjectsWithTag("EMf");
+										effects = GameObject.FindGameObjectsWithTag("EMf");
 									}
 								}
 							}
 						}
-						System.Collections.IEnumerator n = i.GetEnumerator();
+						System.Collections.IEnumerator n = effects.GetEnumerator();
 						while(n.MoveNext())
 						{
 							object t = n.Current;
@@ -290,8 +277,8 @@ public class EmotionCtrl : MonoBehaviour
 							{
 								t = Boo.Lang.Runtime.RuntimeServices.Coerce(t,typeof(UnityEngine.GameObject));
 							}
-							j = (UnityEngine.GameObject)t;
-							j.SendMessage("Tap");
+							effect = (UnityEngine.GameObject)t;
+							effect.SendMessage("Tap");
 						}
 					}
 				}
@@ -328,7 +315,7 @@ public class EmotionCtrl : MonoBehaviour
 	{
 		Debug.Log("Skip:" + on);
 		Recall[1].text = "SKIP";
-		Recall[1].color = (UnityEngine.Color)recallColor[0];
+		Recall[1].color = recallColor[0];
 		StartCoroutine_Auto(Recall2(1,new bool[]{!(on),on}));
 	}
 
@@ -351,7 +338,7 @@ public class EmotionCtrl : MonoBehaviour
 
 	public virtual void HeartBreak( bool on)
 	{
-		GameObject[] b = null;
+		GameObject[] effects = null;
 		foreach(GameObject ud in emowall)
 		{
 			ud.SetActive(!(on));
@@ -360,33 +347,32 @@ public class EmotionCtrl : MonoBehaviour
 		{
 			for(int i = 0; i < 4; i++)
 			{
-				int gj = i;
-				if(gj == 0)
+				if(i == 0)
 				{
-					b = GameObject.FindGameObjectsWithTag("EMa");
+					effects = GameObject.FindGameObjectsWithTag("EMa");
 				}
 				else
 				{
-					if(gj == 1)
+					if(i == 1)
 					{
-						b = GameObject.FindGameObjectsWithTag("EMs");
+						effects = GameObject.FindGameObjectsWithTag("EMs");
 					}
 					else
 					{
-						if(gj == 2)
+						if(i == 2)
 						{
-							b = GameObject.FindGameObjectsWithTag("EMe");
+							effects = GameObject.FindGameObjectsWithTag("EMe");
 						}
 						else
 						{
-							if(gj == 3)
+							if(i == 3)
 							{
-								b = GameObject.FindGameObjectsWithTag("EMf");
+								effects = GameObject.FindGameObjectsWithTag("EMf");
 							}
 						}
 					}
 				}
-				foreach(UnityEngine.GameObject up in b)
+				foreach(UnityEngine.GameObject up in effects)
 				{
 					UnityEngine.Object.Destroy(up,UnityEngine.Random.value);
 				}

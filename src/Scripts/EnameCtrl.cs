@@ -26,18 +26,12 @@ public class EnameCtrl : MonoBehaviour
 
 	public virtual void Reset()
 	{
-		int a = 1;
 		Color b = Tex.color;
-		float c;
-		b.a = c = ((float)a);
-		Color d;
-		Tex.color = d = b;
-		a = 1;
+		b.a = 1f;
+		Tex.color = b;
 		b = hp.color;
-		float e;
-		b.a = e = ((float)a);
-		Color g;
-		hp.color = g = b;
+		b.a = 1f;
+		hp.color = b;
 		imgLoad = false;
 	}
 
@@ -51,18 +45,18 @@ public class EnameCtrl : MonoBehaviour
 		scope = sc;
 		if(scope == 1)
 		{
-			((UnityEngine.Behaviour)hp).enabled = true;
+			hp.enabled = true;
 		}
 		id = ID;
 		E = List.Id[id];
-		((UnityEngine.Behaviour)Tex).enabled = true;
+		Tex.enabled = true;
 		if(mg == 3)
 		{
 			ChangeName();
 		}
 		else
 		{
-			Tex.color = (UnityEngine.Color)new Vector4(0.5f,0.5f,0.5f,1f);
+			Tex.color = new Color(0.5f,0.5f,0.5f,1f);
 			int a = E.Moya;
 			nam = List.MoyaNameT[a];
 			img = Resources.Load<Sprite>("EnemyMoya/Moya" + a);
@@ -73,9 +67,9 @@ public class EnameCtrl : MonoBehaviour
 
 	public virtual void ChangeName()
 	{
-		Tex.color = (UnityEngine.Color)new Vector4(1,1,1,1f);
+		Tex.color = new Color(1,1,1,1f);
 		nam = E.Name;
-		if(!(imgLoad))
+		if(!imgLoad)
 		{
 			img = Resources.Load<Sprite>("Enemy/" + E.Img);
 			GrCt.Set(img,Color.white,1,Vector3.zero,1f);
