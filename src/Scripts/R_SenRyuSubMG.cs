@@ -21,10 +21,6 @@ public class R_SenRyuSubMG : MonoBehaviour
 	public int[] Ids;
 	public bool[] rest;
 	
-	public R_SenRyuSubMG()
-	{
-	}
-	
 	public virtual void Start()
 	{
 		R_TableMG r_TableMG = GameObject.FindWithTag("MG").GetComponent<R_TableMG>();

@@ -16,10 +16,6 @@ public class JsGlobalInfo
 																
 	public bool GuideEnd;
 
-	public JsGlobalInfo()
-	{
-	}
-
 	public virtual string ToJSON()
 	{
 		JSONNode node = JSON.Parse("{}");
@@ -103,10 +99,6 @@ public class JsGlobalR
 {
 	public int[] KeepWord;	// キーワードドリームで使おうと思って取っておいたワード
 
-	public JsGlobalR()
-	{
-	}
-
 	public virtual string ToJSON()
 	{
 		JSONNode node = JSON.Parse("{}");
@@ -183,10 +175,6 @@ public class JsPlayer
 
 	public float Subjectivity;		// 主観性（0〜10　ｎが小さい方が主観的）
 	public float Flexibility;	// 柔軟性
-
-	public JsPlayer()
-	{
-	}
 
 	public virtual string ToJSON()
 	{
@@ -388,10 +376,6 @@ public class JsPlayerR
 	public int[] MessageReceived;	// フィルの送ってきたメッセージ
 	public bool[] MessageIsRead;	// フィルの送ってきたメッセージを読んだかどうか
 	public int[] MessageIsReplyed;	// 返信
-
-	public JsPlayerR()
-	{
-	}
 
 	public virtual string ToJSON()
 	{
@@ -635,10 +619,6 @@ public class JsPlayerSub
 	public int[] DramaEnd5;	// ドラマ終了済か
 
 	public bool[] GotSkill;	// スキル
-
-	public JsPlayerSub()
-	{
-	}
 
 	public virtual string ToJSON()
 	{

@@ -2,7 +2,4 @@ using UnityEngine;
 
 [System.Serializable]
 public class _BBSpost : MonoBehaviour{
-	
-	public _BBSpost() {
-	}
 }
