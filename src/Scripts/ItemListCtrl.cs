@@ -258,33 +258,33 @@ public class ItemListCtrl : MonoBehaviour
 		if (type == 0)
 		{
 			int itemId = PL.P.Belongings[order];
-			int effectType = (int)List.Id[itemId].EffectType;
+			It_Ef effectType = List.Id[itemId].EffectType;
 			int effectVal = List.Id[itemId].EffectVal;
 			int captionLine = 1;
-			text = EffectTextT[effectType];
-			if (effectType == 0 || effectType == 7)
+			text = EffectTextT[(int)effectType];
+			if (effectType == It_Ef.heal || effectType == It_Ef.up_mhp)
 			{
 				text = text + effectVal.ToString();
 			}
-			else if (effectType == 1)
+			else if (effectType == It_Ef.emo_heal)
 			{
 				int[] emo = PL.ConvertBy6(effectVal);
 				text = text + (EmoT[emo[0]] + " x" + emo[1]);
 				itemCaption[1].text = "HP小回復";
 				captionLine = 2;
 			}
-			else if (effectType == 3 || effectType == 4)
+			else if (effectType == It_Ef.weapon || effectType == It_Ef.shield)
 			{
 				text = text + List.Id[itemId].EffectVal;
 			}
-			else if (effectType == 6)
+			else if (effectType == It_Ef.skill)
 			{
 				string[] skillText = SkillChosen(List.GetSkillId(itemId));
 				text = text + skillText[0];
 				itemCaption[1].text = skillText[1];
 				captionLine = 2;
 			}
-			else if (effectType == 8)
+			else if (effectType == It_Ef.up_para)
 			{
 				int[] para = PL.ConvertBy6(effectVal);
 				string paraName = PL.ParaName[para[0]];
@@ -298,7 +298,7 @@ public class ItemListCtrl : MonoBehaviour
 				}
 				text = paraName + para[1].ToString() + text;
 			}
-			else if (effectType == 10)
+			else if (effectType == It_Ef.up_dp)
 			{
 				text = text + effectVal.ToString();
 			}
@@ -420,31 +420,31 @@ public class ItemListCtrl : MonoBehaviour
 
 	public virtual void ItemEffect(int it)
 	{
-		int effectType = (int)List.Id[it].EffectType;
+		It_Ef effectType = List.Id[it].EffectType;
 		int effectVal = List.Id[it].EffectVal;
 		switch (effectType)
 		{
-		case 0:
+		case It_Ef.heal:
 			PL.Heal(effectVal, false);
 			break;
-		case 1:
+		case It_Ef.emo_heal:
 			PL.ConvertPara(effectVal, true, false, false);
 			PL.SystemMessage(new string[1] { "感情が少し収まった" }, 1f, 4, null);
 			PL.Heal(3, false);
 			break;
-		case 3:
-		case 4:
+		case It_Ef.weapon:
+		case It_Ef.shield:
 		{
 			int armId = it - List.friendSize - List.skillSize;
-			PL.SetArm(effectType - 3, armId, false);
+			PL.SetArm((int)effectType - 3, armId, false);
 			PL.SystemMessage(new string[1] { PL.Pname + "は" + List.GetArmName(armId) + "を装備した。" }, 1.2f, 4, null);
 			break;
 		}
-		case 5:
+		case It_Ef.friend:
 			PL.SystemMessage(new string[1] { "なんと ぬいぐるみが動き出した！" }, 1f, 4, null);
 			PL.GetFriend(effectVal);
 			break;
-		case 6:
+		case It_Ef.skill:
 		{
 			int id = it - List.friendSize;
 			CHOobj cho = SkillPNset(true);
@@ -458,16 +458,16 @@ public class ItemListCtrl : MonoBehaviour
 			StartCoroutine_Auto(PL.SEN.StackCho(cho));
 			break;
 		}
-		case 7:
+		case It_Ef.up_mhp:
 			PL.ChangeValue1(4, effectVal, false, true, true);
 			break;
-		case 8:
+		case It_Ef.up_para:
 			PL.ConvertPara(effectVal, false, false, true);
 			break;
-		case 9:
+		case It_Ef.none:
 			PL.SystemMessage(new string[1] { "使い途が思い浮かばなくて持て余した。" }, 1.4f, 4, null);
 			break;
-		case 10:
+		case It_Ef.up_dp:
 			PL.ChangeValue1(7, effectVal, false, true, true);
 			break;
 		}
