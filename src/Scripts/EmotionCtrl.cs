@@ -5,7 +5,6 @@ using UnityEngine;
 using Boo.Lang.Runtime;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Boo.Lang;
 public class EmotionCtrl : MonoBehaviour
 {
 	public PlayerCtrl PL;
@@ -130,7 +129,7 @@ public class EmotionCtrl : MonoBehaviour
 								object e = d.Current;
 								if(!(e is UnityEngine.GameObject))
 								{
-									e = Boo.Lang.Runtime.RuntimeServices.Coerce(e,typeof(UnityEngine.GameObject));
+									e = RuntimeServices.Coerce(e,typeof(UnityEngine.GameObject));
 								}
 								obj = (UnityEngine.GameObject)e;
 								UnityEngine.Object.Destroy(obj);
@@ -275,7 +274,7 @@ public class EmotionCtrl : MonoBehaviour
 							object t = n.Current;
 							if(!(t is UnityEngine.GameObject))
 							{
-								t = Boo.Lang.Runtime.RuntimeServices.Coerce(t,typeof(UnityEngine.GameObject));
+								t = RuntimeServices.Coerce(t,typeof(UnityEngine.GameObject));
 							}
 							effect = (UnityEngine.GameObject)t;
 							effect.SendMessage("Tap");
