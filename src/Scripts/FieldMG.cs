@@ -323,7 +323,7 @@ public class FieldMG : MonoBehaviour
 			}
 			if (pass)
 			{
-				PL2.DramaId = LY.D_Id[eventPoint[i + 1]];
+				PL2.DramaId = dramaId;
 				return true;
 			}
 			UnityEngine.Object.Destroy(drama);

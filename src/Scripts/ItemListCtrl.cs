@@ -580,10 +580,6 @@ public class ItemListCtrl : MonoBehaviour
 				return false;
 			}
 		}
-		else
-		{
-			current = PL.GetParameter0(PlayerCtrl.Para[costPara]);
-		}
 		return current > cost;
 	}
 
